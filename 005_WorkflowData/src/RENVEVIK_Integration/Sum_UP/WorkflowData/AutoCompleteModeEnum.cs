@@ -1,0 +1,8 @@
+namespace WorkflowData {
+    public enum AutoCompleteModeEnum {
+        None = 0,
+        Suggest,
+        Append,
+        SuggestAppend
+    }
+}

@@ -1,0 +1,8 @@
+namespace WorkflowData {
+    public enum AutoSizeEnum {
+        NotSet = 0,
+        AllCells,
+        DisplayedCells,
+        Fill
+    }
+}

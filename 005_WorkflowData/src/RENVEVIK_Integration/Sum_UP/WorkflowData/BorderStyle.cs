@@ -1,0 +1,7 @@
+namespace WorkflowData {
+    public enum BorderStyle {
+        None = 0,
+        FixedSingle,
+        Fixed3D
+    }
+}

@@ -1,0 +1,8 @@
+namespace WorkflowData {
+    public enum ButtonFunction {
+        None = 0,
+        BarcodeScanner,
+        Camera,
+        SelectPicture
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkflowData {
+    public enum ButtonPositionEnum {
+        Right,
+        Left
+    }
+}

@@ -1,0 +1,7 @@
+namespace WorkflowData {
+    public enum ColumnTypeEnum {
+        Text,
+        CheckBox,
+        Image
+    }
+}

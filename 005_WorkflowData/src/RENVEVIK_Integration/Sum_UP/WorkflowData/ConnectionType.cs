@@ -1,0 +1,6 @@
+namespace WorkflowData {
+    public enum ConnectionType {
+        OLEDB = 0,
+        BueroPlus
+    }
+}

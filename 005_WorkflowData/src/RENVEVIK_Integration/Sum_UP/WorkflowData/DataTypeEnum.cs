@@ -1,0 +1,11 @@
+namespace WorkflowData {
+    public enum DataTypeEnum {
+        NextTable,
+        Database,
+        File,
+        FTP,
+        SFTP,
+        HTTP,
+        Time
+    }
+}

@@ -1,0 +1,8 @@
+namespace WorkflowData {
+    public enum DateTimeFormatEnum {
+        Custom = 0,
+        Long,
+        Short,
+        Time
+    }
+}

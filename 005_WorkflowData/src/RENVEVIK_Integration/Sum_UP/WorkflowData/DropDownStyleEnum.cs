@@ -1,0 +1,7 @@
+namespace WorkflowData {
+    public enum DropDownStyleEnum {
+        DropDown = 0,
+        DropDownList,
+        Simple
+    }
+}

@@ -1,0 +1,7 @@
+namespace WorkflowData {
+    public enum FileOperationTypeEnum {
+        Copy = 0,
+        Move,
+        Delete
+    }
+}

@@ -1,0 +1,9 @@
+namespace WorkflowData {
+    public enum FileTypeEnum {
+        XML = 0,
+        CSV,
+        XLS,
+        TXT,
+        None
+    }
+}

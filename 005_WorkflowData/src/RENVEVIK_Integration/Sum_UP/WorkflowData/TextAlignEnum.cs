@@ -1,0 +1,7 @@
+namespace WorkflowData {
+    public enum TextAlignEnum {
+        Left = 0,
+        Right,
+        Center
+    }
+}

@@ -1,0 +1,5 @@
+using System;
+
+namespace WorkflowData {
+    public delegate void DeleteElementEvenetHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,6 @@
+namespace WorkflowData {
+    public interface IPlaceholderContainer {
+        string Filename { get; set; }
+        PlaceholderList Placeholders { get; set; }
+    }
+}

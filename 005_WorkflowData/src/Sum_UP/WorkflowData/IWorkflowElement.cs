@@ -1,0 +1,6 @@
+namespace WorkflowData {
+    public interface IWorkflowElement {
+        WorklflowElementTypeEnum ElementType { get; }
+        string Title { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace WorkflowData {
+    public enum IntervalUnitEnum {
+        Seconds = 0,
+        Minutes,
+        Hours,
+        Days
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkflowData {
+    public enum PictureControlType {
+        Image = 0,
+        Signature
+    }
+}

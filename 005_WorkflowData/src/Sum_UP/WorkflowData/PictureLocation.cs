@@ -1,0 +1,7 @@
+namespace WorkflowData {
+    public enum PictureLocation {
+        Left = 0,
+        Center,
+        Right
+    }
+}

@@ -1,0 +1,6 @@
+namespace WorkflowData {
+    public enum PlaceholderTypeEnum {
+        Field = 0,
+        FixedValue
+    }
+}

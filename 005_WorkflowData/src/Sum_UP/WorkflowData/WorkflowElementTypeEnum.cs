@@ -1,0 +1,6 @@
+namespace WorkflowData {
+    public enum WorklflowElementTypeEnum {
+        Trigger = 0,
+        Worker
+    }
+}

@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace WorkflowEngineNS.Functions.MathFunctions
+{
+    public class RandomString : BaseFunction, IWorkflowFunction
+    {
+        public string FunctionName => "RandomString";
+        public VarType ReturnType => VarType.String;
+        public string[] Overloads => new string[] { "RandomString(MinLenght, MaxLenght, UpperCase, LowerCase, Digits)", "RandomString(MinLenght, MaxLenght, UpperCase, LowerCase, Digits, \"SpecialChar\", \"ExcludeChar\", startWithLetter)" };
+        public string Description => "Gibt einen zufällig generierten String zurück.";
+        public DateTime ValidDate => dateV0152;
+
+        public RandomString()
+        {
+            SetMinMaxParameterCount(5, 8);
+        }
+
+        public object Execute(object[] Parameter)
+        {
+            CheckParameterCount(Parameter);
+
+            int minLenght = (int)Parameter[0];
+            int maxLenght = (int)Parameter[1];
+            bool upperCase = (bool) Parameter[2];
+            bool lowerCase = (bool)Parameter[3];
+            bool digits = (bool)Parameter[4];
+            string specialCharacter = string.Empty;
+            string excludeCharacter = string.Empty;
+            bool startWithLetter = false;
+
+            if (Parameter.Length > 5)
+            {
+                specialCharacter = (string)Parameter[5];
+            }
+
+            if (Parameter.Length > 6)
+            {
+                excludeCharacter = (string)Parameter[6];
+            }
+
+            if (Parameter.Length > 7)
+            {
+                startWithLetter = (bool)Parameter[7];
+            }
+
+            if (!lowerCase && !upperCase && !digits && specialCharacter.Length == 0)
+            {
+                throw new Exception("Es wurden keine Zeichen definiert (UpperCase, LowerCase, Digits, SpecialChar)!");
+            }
+
+            List<char> letterList = new List<char>(52);
+            List<char> digitList = new List<char>(10);
+            List<char> specialCharacterList = new List<char>(20);
+
+            if (upperCase | lowerCase)
+            {
+                letterList.AddRange(GetLetters(upperCase, lowerCase));
+            }
+
+            if (digits)
+            {
+                digitList.AddRange(GetCharacters(48, 57));
+            }
+
+            if (specialCharacter != string.Empty)
+            {
+                specialCharacterList.AddRange(specialCharacter.ToCharArray());
+            }
+
+            List<char> allCharacters = new List<char>(letterList.Count + digitList.Count + specialCharacterList.Count);
+            allCharacters.AddRange(letterList);
+            allCharacters.AddRange(digitList);
+            allCharacters.AddRange(specialCharacterList);
+
+            Random rand = new SecureRandom();
+
+            int lenght = rand.Next(minLenght, maxLenght + 1);
+            StringBuilder result = new StringBuilder(lenght);
+
+            bool firtsLetter = true;
+            bool checkDigit = upperCase | lowerCase && lenght > 3;
+            bool checkUpperLowerCase = digits && lenght > 3;
+            bool checkSpecialCharacter = specialCharacter.Length > 0 && lenght > 3;
+
+            for (int index = 0; index < lenght; index++)
+            {
+                char actualChar = ' ';
+                
+                bool charFounded = false;
+
+                while (!charFounded)
+                {
+                    if (firtsLetter & checkDigit & startWithLetter)
+                    {
+                        actualChar = GetRandomChar(letterList, rand);
+                    }
+                    else if (checkDigit && index >= lenght - 3)
+                    {
+                        actualChar = GetRandomChar(letterList, rand);
+                    }
+                    else if (checkUpperLowerCase && index >= lenght - 3)
+                    {
+                        actualChar = GetRandomChar(digitList, rand);
+                    }
+                    else if (checkSpecialCharacter && index >= lenght - 3)
+                    {
+                        actualChar = GetRandomChar(specialCharacterList, rand);
+                    }
+                    else
+                    {
+                        actualChar = GetRandomChar(allCharacters, rand);
+                    }
+
+                    if (!excludeCharacter.Contains(actualChar))
+                    {
+                        charFounded = true;
+                    }
+                }
+                
+                result.Append(actualChar);
+                firtsLetter = false;
+
+                if (checkDigit && letterList.Contains(actualChar))
+                {
+                    checkDigit = false;
+                }
+
+                if (checkUpperLowerCase && digitList.Contains(actualChar))
+                {
+                    checkUpperLowerCase = false;
+                }
+
+                if (checkSpecialCharacter && specialCharacterList.Contains(actualChar))
+                {
+                    checkSpecialCharacter = false;
+                }
+            }
+
+            return result.ToString();
+        }
+
+        private char GetRandomChar(List<char> characterList, Random rand)
+        {
+            int index = rand.Next(characterList.Count);
+            return characterList[index];
+        }
+
+        private List<char> GetLetters(bool upperCase, bool lowerCase)
+        {
+            List<char> result = new List<char>(60);
+
+            if (upperCase)
+            {
+                result = GetCharacters(65, 90);
+            }
+
+            if (lowerCase)
+            {
+                result.AddRange(GetCharacters(97, 122));
+            }
+
+            result.TrimExcess();
+
+            return result;
+        }
+
+        private List<char> GetCharacters(int minValue, int maxValue)
+        {
+            List<char> result = new List<char>(maxValue - minValue + 1);
+
+            for (int value = minValue; value <= maxValue; value++)
+            {
+                result.Add((char)value);
+            }
+
+            return result;
+        }
+
+        private sealed class SecureRandom : Random
+        {
+            private readonly RNGCryptoServiceProvider provider = new RNGCryptoServiceProvider();
+
+            protected override double Sample()
+            {
+                byte[] buffer = new byte[8];
+                provider.GetBytes(buffer);
+                return (BitConverter.ToUInt64(buffer, 0) >> 11) / (double)(1UL << 53);
+            }
+        }
+    }
+}

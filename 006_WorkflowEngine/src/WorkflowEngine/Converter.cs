@@ -1,0 +1,7 @@
+namespace WorkflowEngineNS
+{
+	public enum BookmarkInfoSorterType
+	{
+		ArtNrArtNrMain
+	}
+}

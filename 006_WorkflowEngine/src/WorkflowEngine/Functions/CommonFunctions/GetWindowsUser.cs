@@ -1,0 +1,71 @@
+using System;
+
+namespace WorkflowEngineNS.Functions.CommonFunctions
+{
+    /// <summary>
+    /// Class GetWindowsUser.
+    /// </summary>
+    public class GetWindowsUser : BaseFunction, IWorkflowFunction
+    {
+        #region Properties
+
+        /// <summary>Gets the description.</summary>
+        public string Description
+        {
+            get
+            {
+                return "Gibt den Benutzernamen des angemeldeten Windows User zurück";
+            }
+        }
+
+        /// <summary>Gets the name of the function.</summary>
+        public string FunctionName
+        {
+            get
+            {
+                return "GetWindowsUser";
+            }
+        }
+
+        /// <summary>Gets the overloads.</summary>
+        public string[] Overloads
+        {
+            get
+            {
+                return new string[]
+                {
+                    "GetWindowsUser()"
+                };
+            }
+        }
+
+        /// <summary>Gets the type of the return.</summary>
+        public VarType ReturnType
+        {
+            get
+            {
+                return VarType.String;
+            }
+        }
+
+        public DateTime ValidDate
+        {
+            get
+            {
+                return this.dateV0143;
+            }
+        }
+        #endregion
+
+        #region Methods
+
+        /// <summary>Executes the specified parameter.</summary>
+        /// <param name="Parameter">The parameter.</param>
+        /// <returns>A object.</returns>
+        public object Execute(object[] Parameter)
+        {
+            { return Environment.UserName; }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace WorkflowEngineNS
+{
+	public enum MessageTypeEnum
+	{
+		Info,
+		Important,
+		Error,
+		View,
+		Debug
+	}
+}

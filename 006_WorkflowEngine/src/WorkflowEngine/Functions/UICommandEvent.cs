@@ -1,0 +1,4 @@
+namespace WorkflowEngineNS
+{
+	public delegate void WorkFormUICommandEventHandler(object sender, WorkFormUICommandEventArgs e);
+}

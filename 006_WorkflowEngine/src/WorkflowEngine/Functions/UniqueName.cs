@@ -1,0 +1,32 @@
+namespace WorkflowEngineNS.Functions
+{
+	public enum UniqueNameEnum
+	{
+		NestedDataset,
+		FTPGetFiles,
+		MoveFromToArchiv,
+		UpdateTable,
+		ControlSetPicture,
+		DataGridGetText,
+		DeleteActRecord,
+		ControlSetValue,
+		ControlGetValue,
+		ControlGetVisible,
+		ControlSetVisible,
+		ZahlungsverkehrOnlineAktualisieren,
+		LagerUmbuchen,
+		DokumentLaden,
+		LoadPictureAsLink,
+		GetPictureLink,
+		GlobalVariable,
+		EditLockRecord,
+		BueroPlusFunctionCall,
+		GetNextAddressNumber,
+		TextBoxSetReadOnly,
+		TextBoxGetReadOnly,
+		RecordCopy,
+		ControlSetLocation,
+		ControlSetSize,
+		ControlGroupSetVisible
+	}
+}

@@ -1,0 +1,4 @@
+namespace WorkflowEngineNS
+{
+	public delegate void ProgressEventHandler(object sender, ProgressEventArgs e);
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace WorkflowEngineNS.LicenseRestService.Model
+{
+  public class PluginDevList : List<PluginDev>
+  {
+  }
+}

@@ -1,0 +1,6 @@
+using System.Xml;
+
+namespace WorkflowPlugin
+{
+    public delegate XmlDocument GetDataDelegate(string DataObjectName, string[] Fields);
+}

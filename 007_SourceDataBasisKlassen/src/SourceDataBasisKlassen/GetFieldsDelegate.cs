@@ -1,0 +1,4 @@
+namespace WorkflowPlugin
+{
+    public delegate string[] GetFieldsDelegate(string TableName);
+}

@@ -1,0 +1,4 @@
+namespace WorkflowPlugin
+{
+    public delegate string GetSpecialDataDelegate(string Verbindung, SpecialDataEnum SpecialData, string[] Parameter);
+}

@@ -1,0 +1,9 @@
+namespace WorkflowPlugin
+{
+    public enum MessageTypeEnum
+    {
+        Info,
+        Important,
+        Error
+    }
+}

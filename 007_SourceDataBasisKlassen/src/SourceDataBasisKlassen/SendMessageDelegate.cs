@@ -1,0 +1,4 @@
+namespace WorkflowPlugin
+{
+    public delegate void SendMessageDelegate(string Message, MessageTypeEnum MessageType);
+}

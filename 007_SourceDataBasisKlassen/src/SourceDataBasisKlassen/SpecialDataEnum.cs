@@ -1,0 +1,9 @@
+namespace WorkflowPlugin
+{
+    public enum SpecialDataEnum
+    {
+        SettingAddressStatus,
+        GetNextAddressNumber,
+        ConvertRtfToHtml
+    }
+}

@@ -1,0 +1,4 @@
+namespace WorkflowPlugin
+{
+    public delegate int UpdateDataBueroPlusDelegate(string TableName, int Id, FieldValuePair[] Values);
+}

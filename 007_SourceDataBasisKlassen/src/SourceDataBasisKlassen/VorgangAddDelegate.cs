@@ -1,0 +1,5 @@
+namespace WorkflowPlugin
+{
+    public delegate string VorgangAddDelegate(string Verbindung, string AdressNumber, int VorgangArt);
+
+}

@@ -1,0 +1,9 @@
+namespace WorkflowPlugin
+{
+    public interface IWfPluginDataExtended : IWfPluginData, IWfPluginBasic
+    {
+        event GetSpecialDataDelegate GetSpecialData;
+    }
+
+
+}
