@@ -20,7 +20,8 @@ namespace BraroTro
             Designer, TempDesigner, Workform, TempWorkform,
             WebApi, TempWebApi,
             MobileForms, TempMobileForms,
-            Runtime
+            Runtime,
+            DataSynchro, eSynK
         }
         public string LicenseTypeText
         {

@@ -97,8 +97,8 @@ namespace WorkflowData
             get
             {
                 string wd = WorkingDirectory;
-                if (!wd.EndsWith("\\"))
-                    wd += "\\";
+                if (!wd.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                    wd += Path.DirectorySeparatorChar;
                 return wd;
             }
         }
@@ -114,8 +114,8 @@ namespace WorkflowData
                 return string.Empty;
 
             string tablexml = WorkingDirectory;
-            if (!tablexml.EndsWith("\\"))
-                tablexml += "\\";
+            if (!tablexml.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                tablexml += Path.DirectorySeparatorChar;
 
             tablexml += "tables";
             if (ConnectionName != string.Empty)
@@ -151,7 +151,7 @@ namespace WorkflowData
 
         public static NextTableList GetTableList()
         {
-            string xmlNextTable = WorkingDirectory + "\\tables.xml";
+            string xmlNextTable = Path.Combine(WorkingDirectory, "tables.xml");
             if (File.Exists(xmlNextTable))
             {
                 return new NextTableList(xmlNextTable);

@@ -40,7 +40,7 @@ namespace WorkflowData
             {
                 switch (this.ConnectionType)
                 {
-                    case ConnectionType.Database:
+                    case ConnectionType.OLEDB:
 
                         if (!this.ConnectionString.ContainsIgnoreCase("Password="))
                         {
@@ -110,7 +110,7 @@ namespace WorkflowData
             {
                 switch (this.ConnectionType)
                 {
-                    case ConnectionType.Database:
+                    case ConnectionType.OLEDB:
                         return "DB";
                     case ConnectionType.BueroPlus:
                         return "Büro+";
@@ -144,7 +144,7 @@ namespace WorkflowData
         /// <returns></returns>
         public int ExecuteNoneQuery(string sql)
         {
-            if (this.ConnectionType != ConnectionType.Database)
+            if (this.ConnectionType != ConnectionType.OLEDB)
             {
                 throw new NotImplementedException("ExecuteNoneQuery ist nur für OLEDB Connection möglich");
             }
@@ -177,7 +177,7 @@ namespace WorkflowData
         /// <returns></returns>
         public object ExecuteScalar(string sql)
         {
-            if (this.ConnectionType != ConnectionType.Database)
+            if (this.ConnectionType != ConnectionType.OLEDB)
             {
                 throw new NotImplementedException("ExecuteScalar ist nur für OLEDB Connection möglich");
             }

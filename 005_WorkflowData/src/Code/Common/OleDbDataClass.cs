@@ -64,6 +64,10 @@ namespace WorkflowData
       this.TableName = TableName;
     }
 
+    public OleDbDataClass(DbConnection ConnectionObject) : this(ConnectionObject, string.Empty)
+    {
+    }
+
     /// <summary>
     /// Create connection object for given connection string.
     /// Odbc if connection string starts with "Provider=MSDASQL".
