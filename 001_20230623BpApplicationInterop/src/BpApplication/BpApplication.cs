@@ -53,7 +53,8 @@ namespace BpApplication
         public enum PrintOutputEnum
         {
             Printer = 0,
-            Fax = 1
+            Fax = 1,
+            PREVIEW = 2
         }
 
         public enum StkListeFunctionsEnum
@@ -291,7 +292,7 @@ namespace BpApplication
                     var connSetting = Settings.Connections
                         .FirstOrDefault(x => x.Name.ToLower() == ConnectionName);
 
-                    if (connSetting == null || connSetting.ConnectionType != ConnectionType.CompositeBpNext)
+                    if (connSetting == null || connSetting.ConnectionType != ConnectionType.BueroPlus)
                         return;
 
                     var setting = connSetting.ConnectionString.Split('|');
@@ -385,7 +386,7 @@ namespace BpApplication
                 BtnResult = -1; //cancel überschreiben.
 
                 // In der BATCH darf es keine Meldefenster die mit Cancel geschlossen wird.
-                if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.Batch)
+                if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.Engine)
                     return;
 
                 Utility.LogMessage(string.Format("BPApplication_OnMeldFenster: {0}", Text), Utility.LogTypeEnum.DebugLog, Utility.EventIdEnum.DebugMeldFenster);
@@ -460,6 +461,7 @@ namespace BpApplication
 
                     _bpApps = null;
                     _mandPath = null;
+                    _kundennummer = string.Empty;
                 }
             }
             catch (Exception ex)
@@ -478,7 +480,7 @@ namespace BpApplication
         public static bool TestConnection(string CompanyName, string UserName, string Password, string Mandant)
         {
             var proc1 = GetBpProcessIdList();
-            var bpApp = (BpNT.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("C74FB8F3-A6EF-11D2-B95E-004005232B30")));
+            var bpApp = new BpNT.Application();
             var proc2 = GetBpProcess(proc1);
 
             try
@@ -792,6 +794,10 @@ namespace BpApplication
                 {
                     druckLayout.doPrintDirect(dataSet, true);
                 }
+                else if ((PrintOutputEnum)args[2] == PrintOutputEnum.PREVIEW)
+                {
+                    druckLayout.doPreview(dataSet);
+                }
                 else
                 {
                     druckLayout.doFaxDirect(dataSet, true);
@@ -904,7 +910,8 @@ namespace BpApplication
             {
                 int release = 0;
                 int gen = GC.GetGeneration(cObject);
-                release = Marshal.FinalReleaseComObject(cObject);
+                if (Marshal.IsComObject(cObject))
+                    release = Marshal.FinalReleaseComObject(cObject);
 
                 cObject = null;
                 GC.Collect(gen);
@@ -2270,7 +2277,7 @@ namespace BpApplication
             {
                 AutoSpecialBanking zv = (AutoSpecialBanking)bpApp.GetSpecialObject(SpecialObjects.soBanking);
                 bool ret = zv.ZahlungsverkehrOnlineAktualisieren(Bankleitzahl, Kontonummer, BnkVerbindungsNummer, VonDatum, BisDatum, RegularExpAdrNr, RegularExpBelegNr, NurKontoauszuege);
-                Marshal.ReleaseComObject(zv);
+                ReleaseComObject(zv);
                 return ret;
             }
             catch
@@ -2882,7 +2889,7 @@ namespace BpApplication
 
                 bool ret = offenePosten.OffenerPostenAusgleich(AusgleichBetrag, AusgleichWaehrung, Skonto, RestIstNachlass, BuchSatzErstellen, KreditKarteVerwenden, Buchungsdatum);
 
-                Marshal.ReleaseComObject(offenePosten);
+                ReleaseComObject(offenePosten);
 
                 return ret;
             }
@@ -2903,7 +2910,7 @@ namespace BpApplication
                 AutoSpecialZahlungsverkehr Zv = (AutoSpecialZahlungsverkehr)bpApp.GetSpecialObject(SpecialObjects.soZahlungsverkehr);
                 AutoDataSet ds = Zv.AuftragBuchen(OpAusgleich, BuchungenErstellen);
 
-                Marshal.ReleaseComObject(Zv);
+                ReleaseComObject(Zv);
 
                 return ds.RecordCount > 0;
             }
@@ -2925,7 +2932,7 @@ namespace BpApplication
                 AutoSpecialZahlungsverkehr Zv = (AutoSpecialZahlungsverkehr)bpApp.GetSpecialObject(SpecialObjects.soZahlungsverkehr);
                 AutoDataSet ds = Zv.FiBuBuchen(OpAusgleich, BuchungenErstellen, FibuBuchNr);
 
-                Marshal.ReleaseComObject(Zv);
+                ReleaseComObject(Zv);
 
                 return ds.RecordCount > 0;
             }
@@ -3010,7 +3017,7 @@ namespace BpApplication
             {
                 if (buchungen != null)
                 {
-                    Marshal.FinalReleaseComObject(buchungen);
+                    CloseComObject(buchungen);
                 }
                 if (singleProcess)
                 {
@@ -3105,7 +3112,7 @@ namespace BpApplication
             {
                 if (buchungen != null)
                 {
-                    Marshal.FinalReleaseComObject(buchungen);
+                    CloseComObject(buchungen);
                 }
                 if (singleProcess)
                 {
