@@ -18,24 +18,8 @@ namespace Workflow.Tests
         public BpApplicationTests()
         {
             string folder = TestFiles.NewFolder();
-            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "Bp");
-            foreach (string file in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(folder, "BpNexT", file.Substring(data.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            TestFiles.BueroPlus(folder);
             _mandPfad = Path.Combine(folder, "BpNexT", "Muster", "Haupt");
-
-            Settings.WorkingDirectory = folder;
-            Settings.BPCompanyName = "Muster";
-            Settings.BPLoginName = "Admin";
-            Settings.BPPassword = "geheim";
-            Settings.BPClientName = "Haupt";
-            Settings.Connections = new List<ConnectionSetting>
-            {
-                new ConnectionSetting { Name = "Filiale", ConnectionType = ConnectionType.BueroPlus, ConnectionString = "Muster|Admin|geheim|Filiale" }
-            };
             BPApplication.ReleaseBpApp();
         }
 

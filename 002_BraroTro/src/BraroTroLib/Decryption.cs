@@ -21,7 +21,10 @@ namespace BraroTro
             WebApi, TempWebApi,
             MobileForms, TempMobileForms,
             Runtime,
-            DataSynchro, eSynK
+            DataSynchro, eSynK,
+            // Namen, die 006 abfragt: kein Schlüssel wird auf sie abgebildet
+            WorkflowEnterpriseEngine, WorkflowEnterpriseDistribution, WorkflowEngine, WorkflowDesigner, WorkformDesigner,
+            WorkflowMobileForm, WorkflowMonitor, Tempkey, AxaptaConnector, SageXrmConnector, SowaConnector, WhmEngine
         }
         public string LicenseTypeText
         {

@@ -47,14 +47,14 @@ namespace WorkflowEngineNS
 				if (this.Lines[0].Text.StartsWithIgnoreCase("else"))
 				{ return BlockTypeEnum.Else; }
 
+				if (this.Lines[0].Text.StartsWithIgnoreCase("endloop"))
+				{ return BlockTypeEnum.EndLoop; }
+
 				if (this.Lines[0].Text.StartsWithIgnoreCase("end"))
 				{ return BlockTypeEnum.End; }
 
 				if (this.Lines[0].Text.StartsWithIgnoreCase("loop"))
 				{ return BlockTypeEnum.Loop; }
-
-				if (this.Lines[0].Text.StartsWithIgnoreCase("endloop"))
-				{ return BlockTypeEnum.EndLoop; }
 
 				if (this.Lines[0].Text.StartsWithIgnoreCase("for"))
 				{ return BlockTypeEnum.For; }

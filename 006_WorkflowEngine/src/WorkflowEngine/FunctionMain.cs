@@ -1,14 +1,7 @@
 using System;
-using WorkflowEngineNS.Functions.ExcelFunctions;
 using WorkflowEngineNS.Functions.MailFunctions;
-using WorkflowEngineNS.Functions.NumberFunctions;
-using WorkflowEngineNS.Functions.StringFunctions;
-using WorkflowEngineNS.Functions.FileFunctions;
-using WorkflowEngineNS.Functions.VariableFunctions;
-using WorkflowEngineNS.Functions.DatabaseFunctions;
 using WorkflowEngineNS.Functions.DateTimeFunctions;
 using WorkflowEngineNS.Functions.XmlFunctions;
-using WorkflowEngineNS.Functions.StatisticFunctions;
 using System.Collections.Generic;
 using System.Xml;
 using WorkflowData;
@@ -18,7 +11,6 @@ using System.IO;
 using System.Linq;
 using WorkflowPlugin;
 using WorkflowEngineNS.Functions;
-using WorkflowEngineNS.Tools;
 using WorkflowEngineNS.LicenseRestService;
 using Newtonsoft.Json;
 
@@ -573,7 +565,7 @@ namespace WorkflowEngineNS.Functions
             var Empty = new MessageEventArgs();
             Empty.LineNumber = 0;
             Empty.Message = Message;
-            Empty.MessageType = (WorkflowData.MessageTypeEnum)Enum.Parse(typeof(WorkflowData.MessageTypeEnum), MessageType.ToString());
+            Empty.MessageType = (WorkflowEngineNS.MessageTypeEnum)Enum.Parse(typeof(WorkflowEngineNS.MessageTypeEnum), MessageType.ToString());
             MessageEvent(this, Empty);
         }
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using BraroTro;
-using ExcelLibrary;
 using ExcelLibrary.SpreadSheet;
 using WorkflowData;
 
@@ -117,13 +116,13 @@ namespace WorkflowEngineNS
         {
             switch (FileType)
             {
-                case FileTypeEnum.Text:
+                case FileTypeEnum.TXT:
                     LoadCsv();
                     break;
-                case FileTypeEnum.Excel:
+                case FileTypeEnum.XLS:
                     LoadXls();
                     break;
-                case FileTypeEnum.Csv:
+                case FileTypeEnum.CSV:
                     LoadCsv(false);
                     break;
                 case FileTypeEnum.Virtual:
@@ -459,7 +458,7 @@ namespace WorkflowEngineNS
         {
             if (!EOF)
             {
-                if (FileType == FileTypeEnum.Excel) //problem bei individuellen DaumformatenEXCEL
+                if (FileType == FileTypeEnum.XLS) //problem bei individuellen DaumformatenEXCEL
                 {
                     DateTime? result;
                     if (DateFormat == string.Empty)
@@ -522,7 +521,7 @@ namespace WorkflowEngineNS
         /// </summary>
         public void SaveFile()
         {
-            if (FileType != FileTypeEnum.Csv && FileType != FileTypeEnum.Text)
+            if (FileType != FileTypeEnum.CSV && FileType != FileTypeEnum.TXT)
                 throw new Exception("Es können nur CSV Dateien geschrieben werden");
 
             if (File.Exists(Filename)) { File.Delete(Filename); }

@@ -90,7 +90,7 @@ namespace WorkflowEngineNS
         /// <param name="EventId">The event id.</param>
         /// <param name="WorkflowName">Name of the workflow.</param>
         /// <param name="StartTime">The start time.</param>
-        public MessageEventArgs(string Message, int LineNumber, MessageTypeEnum MessageType, Utility.EventIdEnum EventId, string WorkflowName, DateTime? StartTime)
+        public MessageEventArgs(string Message, int LineNumber, MessageTypeEnum MessageType, Utility.EventIdEnum EventId, string WorkflowName, DateTime? StartTime = null)
             : this(Message, LineNumber, MessageType, EventId)
         {
             this.WorkflowName = WorkflowName;
@@ -229,7 +229,7 @@ namespace WorkflowEngineNS
         /// <summary>Initializes a new instance of the <see cref="WorkFormUICommandEventArgs"/> class.</summary>
         /// <param name="Command">The command.</param>
         /// <param name="Data">The data.</param>
-        public WorkFormUICommandEventArgs(string Command, object Data)
+        public WorkFormUICommandEventArgs(string Command, object Data = null)
         {
             this.Command = Command;
             this.Data = Data;

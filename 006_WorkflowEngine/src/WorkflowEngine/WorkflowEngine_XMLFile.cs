@@ -33,7 +33,7 @@ namespace WorkflowEngineNS
             this.Filename = Filename;
             this.DataName = DataName.ToLower();
 
-            this.FileType = FileTypeEnum.Xml;
+            this.FileType = FileTypeEnum.XML;
 
             _xmlDocument = new XmlDocument();
             _xmlDocument.XmlResolver = null;

@@ -337,7 +337,7 @@ namespace WorkflowEngineNS
                 _executeTerminationScript = false;
                 switch (trg.TriggerType)
                 {
-                    case DataTypeEnum.Table:
+                    case DataTypeEnum.NextTable:
                         if (!ExecuteTableTrigger(trg, out softError, out hardError, ref totalCount, ref updateCount, ref updateLastExecutionTime))
                             Cancel = true;
                         break;
@@ -400,7 +400,7 @@ namespace WorkflowEngineNS
 
                             try
                             {
-                                webDownload.DownloadFile(strFtpServer, localFile, strFtpUser, strFtpPassword, SecurityProtocolTypeX.Default);
+                                webDownload.DownloadFile(strFtpServer, localFile, strFtpUser, strFtpPassword, SecurityProtocolTypeX.None);
                             }
                             catch
                             {
@@ -442,7 +442,7 @@ namespace WorkflowEngineNS
 
                                     SendMessage(string.Format("File öffnen: '{0}'", currentFile), -1, MessageTypeEnum.Info, Utility.EventIdEnum.Event0000Reserved10016);
                                     CurrentStep = string.Empty;
-                                    if (trg.FileType == FileTypeEnum.XML_File)
+                                    if (trg.FileType == FileTypeEnum.XML)
                                     {
                                         datafile = new XMLFile(currentFile, "InputFile");
                                     }
@@ -515,7 +515,7 @@ namespace WorkflowEngineNS
                             SendError(ErrorString, -1, errA, Utility.EventIdEnum.Event30001EngineError);
                         }
                         break;
-                    case DataTypeEnum.AutoEvent:
+                    case DataTypeEnum.Time:
                         ExecuteInitialScript(trg, ref softError);
 
                         Worker wkr = GetWorker(trg.IdNextElement);
@@ -553,7 +553,7 @@ namespace WorkflowEngineNS
                 // ExceptionScript zurücksetzen
                 if (FunctionInfo.IsValidFunction("ExceptionType"))
                 {
-                    if ((softError | hardError) && (trg.TriggerType != DataTypeEnum.Table))
+                    if ((softError | hardError) && (trg.TriggerType != DataTypeEnum.NextTable))
                     {
                         CurrentStep = "HandleErrorSkript";
                         HandleErrorSkript(trg, ref softError, ref hardError, ref updateLastExecutionTime, null);
@@ -626,7 +626,7 @@ namespace WorkflowEngineNS
                 if (!hardError)
                 {
                     trg.LastRunningInfo = duration.GetDurationString();
-                    if (trg.TriggerType == DataTypeEnum.Table)
+                    if (trg.TriggerType == DataTypeEnum.NextTable)
                     {
                         trg.LastRunningInfo += string.Format(" / {0} Records", totalCount);
                     }

@@ -1,7 +1,6 @@
 using System;
 
 using BpApplication;
-using BraroTro.Utility;
 using System.Data;
 using BraroTro;
 

@@ -1,6 +1,5 @@
 using System;
 
-using BraroTro.Utility;
 using System.Data;
 using BraroTro;
 

@@ -1,7 +1,7 @@
 using System;
 
 using WorkflowEngineNS;
-using BraroTro.Utility;
+using static BraroTro.Utility;
 
 namespace WorkflowEngineNS.Functions.BueroPlusFunctions
 {

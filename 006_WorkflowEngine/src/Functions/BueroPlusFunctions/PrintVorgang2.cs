@@ -1,7 +1,6 @@
 using System;
 
 using BraroTro;
-using BraroTro.Utility;
 using BpApplication;
 using WorkflowEngineNS;
 

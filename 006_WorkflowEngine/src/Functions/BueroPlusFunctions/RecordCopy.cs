@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 
 using BraroTro;
-using BraroTro.Utility;
 
 namespace WorkflowEngineNS.Functions.BueroPlusFunctions
 {

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 
 using BraroTro;
-using BraroTro.Utility;
 
 namespace WorkflowEngineNS.Functions.BueroPlusFunctions
 {

@@ -51,12 +51,12 @@ namespace WorkflowEngineNS.Functions.FileSystemFunctions
 
             string separator = (Parameter.Length >= 3 ? Parameter[2].ToString() : string.Empty);
 
-            WorkflowData.FileTypeEnum fileType = WorkflowData.FileTypeEnum.Unknown;
+            WorkflowData.FileTypeEnum fileType = WorkflowData.FileTypeEnum.None;
             switch (Parameter[1].ToString().ToLower())
             {
-                case "csv": fileType = WorkflowData.FileTypeEnum.Csv; break;
-                case "xls": fileType = WorkflowData.FileTypeEnum.Xls; break;
-                case "txt": fileType = WorkflowData.FileTypeEnum.Txt; break;
+                case "csv": fileType = WorkflowData.FileTypeEnum.CSV; break;
+                case "xls": fileType = WorkflowData.FileTypeEnum.XLS; break;
+                case "txt": fileType = WorkflowData.FileTypeEnum.TXT; break;
             }
 
             string encoding = (Parameter.Length > 3 ? Parameter[3].ToString() : string.Empty);

@@ -47,7 +47,7 @@ namespace WorkflowEngineNS.Functions.FileSystemFunctions
             if (!_files.ContainsKey(fileName))
                 throw new Exception(String.Format("File {0} nicht vorhanden", fileName));
 
-            if (_files[fileName].FileType != FileTypeEnum.Csv && _files[fileName].FileType != FileTypeEnum.Txt)
+            if (_files[fileName].FileType != FileTypeEnum.CSV && _files[fileName].FileType != FileTypeEnum.TXT)
                 throw new Exception("Es können nur CSV und TXT Files geschrieben werden.");
 
             try

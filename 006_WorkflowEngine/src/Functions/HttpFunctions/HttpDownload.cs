@@ -100,7 +100,7 @@ namespace WorkflowEngineNS.Functions.HttpFunctions
             }
 
             targetFolder = Path.Combine(targetFolder, filename);
-            SecurityProtocolTypeX securityProtocolTypeX = SecurityProtocolTypeX.Default;
+            SecurityProtocolTypeX securityProtocolTypeX = SecurityProtocolTypeX.None;
 
             switch (securityProtocol.ToLower())
             {

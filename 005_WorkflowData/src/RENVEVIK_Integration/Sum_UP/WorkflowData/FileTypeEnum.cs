@@ -4,6 +4,7 @@ namespace WorkflowData {
         CSV,
         XLS,
         TXT,
-        None
+        None,
+        Virtual
     }
 }

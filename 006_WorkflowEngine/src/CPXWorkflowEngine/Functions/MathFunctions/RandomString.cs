@@ -76,7 +76,7 @@ namespace WorkflowEngineNS.Functions.MathFunctions
             allCharacters.AddRange(digitList);
             allCharacters.AddRange(specialCharacterList);
 
-            Random rand = new SecureRandom();
+            System.Random rand = new SecureRandom();
 
             int lenght = rand.Next(minLenght, maxLenght + 1);
             StringBuilder result = new StringBuilder(lenght);
@@ -143,7 +143,7 @@ namespace WorkflowEngineNS.Functions.MathFunctions
             return result.ToString();
         }
 
-        private char GetRandomChar(List<char> characterList, Random rand)
+        private char GetRandomChar(List<char> characterList, System.Random rand)
         {
             int index = rand.Next(characterList.Count);
             return characterList[index];
@@ -180,7 +180,7 @@ namespace WorkflowEngineNS.Functions.MathFunctions
             return result;
         }
 
-        private sealed class SecureRandom : Random
+        private sealed class SecureRandom : System.Random
         {
             private readonly RNGCryptoServiceProvider provider = new RNGCryptoServiceProvider();
 

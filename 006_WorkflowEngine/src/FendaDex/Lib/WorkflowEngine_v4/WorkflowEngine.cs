@@ -5,18 +5,13 @@ using System.Threading;
 using System.IO;
 using System.Timers;
 using WorkflowData;
-using WorkflowPluginNS;
-using WorkflowEngineNS.Communication.Send;
 using WorkflowEngineNS.Functions;
 using static BraroTro.Utility;
-using WorkflowEngineNS.Communication;
-using WorkflowEngineNS.Tools;
 using System.Linq;
 using System.Reflection;
 using WorkflowEngineNS.LicenseRestService;
 using WorkflowEngineNS.LicenseRestService.Model;
 using IONET = System.IO;
-using WorkflowEngineNS.Communication.Receive;
 using LicenseTypeEnum = BraroTro.Decryption.LicenseTypeEnum;
 
 namespace WorkflowEngineNS
@@ -915,9 +910,9 @@ namespace WorkflowEngineNS
         {
             License license = null;
 
-            if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.Workflow)
+            if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.Designer)
             {
-                license = LicenseService.WorkflowLicenseGet(dec.CompanyName, string.Empty, Settings.WorkflowModuleEnum.Workflow);
+                license = LicenseService.WorkflowLicenseGet(dec.CompanyName, string.Empty, Settings.WorkflowModuleEnum.Designer);
                 if (license != null)
                     if (license.LicenseKeyString != dec.LicenseKey)
                     {
@@ -925,9 +920,9 @@ namespace WorkflowEngineNS
                         return true;
                     }
             }
-            if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.WorkflowEngine)
+            if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.Engine)
             {
-                license = LicenseService.WorkflowLicenseGet(dec.CompanyName, string.Empty, Settings.WorkflowModuleEnum.WorkflowEngine);
+                license = LicenseService.WorkflowLicenseGet(dec.CompanyName, string.Empty, Settings.WorkflowModuleEnum.Engine);
                 if (license != null)
                     if (license.LicenseKeyString != dec.LicenseKey)
                     {
@@ -935,9 +930,9 @@ namespace WorkflowEngineNS
                         return true;
                     }
             }
-            if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.WorkForm)
+            if (Settings.WorkflowModule == Settings.WorkflowModuleEnum.Workform)
             {
-                license = LicenseService.WorkflowLicenseGet(dec.CompanyName, string.Empty, Settings.WorkflowModuleEnum.WorkForm);
+                license = LicenseService.WorkflowLicenseGet(dec.CompanyName, string.Empty, Settings.WorkflowModuleEnum.Workform);
                 if (license != null)
                     if (license.LicenseKeyString != dec.LicenseKey)
                     {

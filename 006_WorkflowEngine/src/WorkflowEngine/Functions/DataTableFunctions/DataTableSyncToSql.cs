@@ -1,5 +1,4 @@
 using BraroTro;
-using BraroTro.Utility;
 using System;
 using System.Collections.Generic;
 using System.Data;

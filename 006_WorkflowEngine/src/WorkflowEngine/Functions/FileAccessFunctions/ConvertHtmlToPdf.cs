@@ -1,4 +1,3 @@
-using BraroTro.Utility;
 using System;
 using System.IO;
 

@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 
 namespace WorkflowEngineNS.Functions.XmlFunctions
 {
-    public class ConvertJsonToXml : WorkflowEngineNS.BaseFunction, IWorkflowFunction
+    public class ConvertJsonToXml : BaseFunction, IWorkflowFunction
     {
         public string FunctionName { get { return "ConvertJsonToXml"; } }
         public VarType ReturnType { get { return VarType.XmlElement; } }

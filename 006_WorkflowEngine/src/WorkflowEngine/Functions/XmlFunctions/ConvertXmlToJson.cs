@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 
 namespace WorkflowEngineNS.Functions.XmlFunctions
 {
-    public class ConvertXmlToJson : WorkflowEngineNS.BaseFunction, IWorkflowFunction
+    public class ConvertXmlToJson : BaseFunction, IWorkflowFunction
     {
         public string FunctionName { get { return "ConvertXmlToJson"; } }
         public VarType ReturnType { get { return VarType.String; } }

@@ -5,7 +5,7 @@ using BraroTro;
 
 namespace WorkflowEngineNS.Functions.XmlFunctions
 {
-    public class XmlElementCreate : WorkflowEngineNS.BaseFunction, IWorkflowFunction
+    public class XmlElementCreate : BaseFunction, IWorkflowFunction
     {
         public string Description { get { return "Erstellt ein neues XML Element aufgrund eines XML Strings"; } }
         public string FunctionName { get { return "XmlElementCreate"; } }

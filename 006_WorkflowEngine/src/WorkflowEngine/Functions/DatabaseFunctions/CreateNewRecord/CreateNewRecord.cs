@@ -1,4 +1,4 @@
-using BraroTro.Utility;
+using static BraroTro.Utility;
 using System;
 using System.Xml;
 using WorkflowData;

@@ -1,6 +1,5 @@
 using System;
 using BraroTro;
-using BraroTro.Utility;
 using WorkflowData;
 using WorkflowPlugin;
 

@@ -1,7 +1,6 @@
 using System;
 using WorkflowData;
 using BraroTro;
-using BraroTro.Utility;
 
 namespace WorkflowEngineNS.Functions.SqlFunctions
 {

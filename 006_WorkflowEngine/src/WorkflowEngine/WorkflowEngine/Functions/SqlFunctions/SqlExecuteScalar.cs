@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using WorkflowData;
 using BraroTro;
-using BraroTro.Utility;
 using WorkflowPlugin;
 
 namespace WorkflowEngineNS.Functions.SqlFunctions

@@ -5,7 +5,7 @@ using WorkflowData;
 using System.Data.Common;
 using System.Data;
 using BraroTro;
-using BraroTro.Utility;
+using static BraroTro.Utility;
 
 namespace WorkflowEngineNS.Functions.SqlFunctions
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using BraroTro;
-using BraroTro.Utility;
 using WorkflowData;
 
 namespace WorkflowEngineNS.Functions.SqlFunctions

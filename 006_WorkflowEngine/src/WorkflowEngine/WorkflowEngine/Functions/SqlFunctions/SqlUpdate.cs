@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using WorkflowData;
 using BraroTro;
-using BraroTro.Utility;
+using static BraroTro.Utility;
 
 namespace WorkflowEngineNS.Functions.SqlFunctions
 {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Xml;
 using BpApplication;
 using BraroTro;
-using BraroTro.Utility;
 using WorkflowData;
 using WorkflowPlugin;
 

@@ -3,7 +3,6 @@
 using System;
 using BpApplication;
 using BraroTro;
-using BraroTro.Utility;
 using WorkflowData;
 using WorkflowPlugin;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using WorkflowEngineNS.Properties;
 
 namespace WorkflowEngineNS.Functions.FileSystemFunctions
 {
@@ -54,8 +53,8 @@ namespace WorkflowEngineNS.Functions.FileSystemFunctions
             {
                 throw new Exception(string.Format("File {0} nicht vorhanden", filename));
             }
-            if (_files[filename].FileType != WorkflowData.FileTypeEnum.FlatFile &&
-                _files[filename].FileType != WorkflowData.FileTypeEnum.FlatFileVariable)
+            if (_files[filename].FileType != WorkflowData.FileTypeEnum.TXT &&
+                _files[filename].FileType != WorkflowData.FileTypeEnum.CSV)
             {
                 throw new Exception("Diese Funktion kann nur mit CSV und TXT Files verwendet werden.");
             }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using WorkflowData;
-using WorkflowEngineNS.Properties;
 
 namespace WorkflowEngineNS.Functions.FileSystemFunctions
 {
@@ -59,8 +58,8 @@ namespace WorkflowEngineNS.Functions.FileSystemFunctions
             {
                 throw new Exception(string.Format("File {0} nicht vorhanden", strFilenameLower));
             }
-            if (_files[strFilenameLower].FileType != FileTypeEnum.FlatFile &&
-                _files[strFilenameLower].FileType != FileTypeEnum.FlatFileVariable)
+            if (_files[strFilenameLower].FileType != FileTypeEnum.TXT &&
+                _files[strFilenameLower].FileType != FileTypeEnum.CSV)
             {
                 throw new Exception("Es kann nur in CSV und TXT Files gesucht werden.");
             }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using WorkflowData;
-using WorkflowEngineNS.Properties;
 
 namespace WorkflowEngineNS.Functions.FileSystemFunctions
 {

@@ -1,5 +1,5 @@
 using System;
-using BraroTro.Utility;
+using static BraroTro.Utility;
 using WorkflowEngineNS;
 
 namespace WorkflowEngineNS.Functions.UICommands
@@ -15,7 +15,7 @@ namespace WorkflowEngineNS.Functions.UICommands
 
 		public override bool IsUICommand { get { return true; } }
 
-		public WorkflowEngineNS.Functions.VarType ReturnType { get { return WorkflowEngineNS.Functions.VarType.Boolean;} }
+		public VarType ReturnType { get { return VarType.Boolean;} }
 
 		public string[] Overloads { get { return new string[] {"ClearFields()", "ClearFields(excludeList)"}; } }
 

@@ -17,9 +17,9 @@ namespace WorkflowEngineNS.Functions.UICommands
 
 		public override bool IsUICommand { get { return true; } }
 
-		public WorkflowEngineNS.Functions.VarType ReturnType
+		public VarType ReturnType
 		{
-			get { return WorkflowEngineNS.Functions.VarType.Boolean; }
+			get { return VarType.Boolean; }
 		}
 
 		public string[] Overloads

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using WorkflowData;
 using WorkflowPlugin;
-using WorkflowPluginService;
 
 namespace WorkflowEngineNS.Functions.DataTableFunctions
 {

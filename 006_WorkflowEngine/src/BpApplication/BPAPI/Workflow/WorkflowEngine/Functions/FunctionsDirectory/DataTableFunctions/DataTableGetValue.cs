@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using WorkflowData;
 using WorkflowPlugin;
-using WorkflowPluginService;
 
 namespace WorkflowEngineNS.Functions.DataTableFunctions
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using WorkflowData;
 using WorkflowPlugin;
-using WorkflowPluginService;
 
 namespace WorkflowEngineNS.Functions.DataTableFunctions
 {

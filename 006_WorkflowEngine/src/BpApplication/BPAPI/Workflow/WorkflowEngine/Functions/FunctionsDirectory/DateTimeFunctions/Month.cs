@@ -1,7 +1,6 @@
 using System;
 using WorkflowData;
 using WorkflowPlugin;
-using WorkflowPluginService;
 
 namespace WorkflowEngineNS.Functions.DateTimeFunctions
 {
