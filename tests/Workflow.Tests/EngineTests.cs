@@ -179,13 +179,19 @@ EndIf";
             var stopped = new System.Threading.ManualResetEvent(false);
             engine.WorkflowInfoEvent += list => info = info ?? list;
             engine.ServiceStop += (s, e) => stopped.Set();
-            engine.Start();
+            try
+            {
+                engine.Start();
 
-            Assert.Equal(2, info.Count);
-            Assert.Contains(info, w => w.TriggerList.Single().TriggerName == "Später");
-            Assert.True(BpApplication.BPApplication.IsInitialized);
-            Assert.True(stopped.WaitOne(30000));
-            engine.Stop();
+                Assert.Equal(2, info.Count);
+                Assert.Contains(info, w => w.TriggerList.Single().TriggerName == "Später");
+                Assert.True(stopped.WaitOne(30000));
+                Assert.True(BpApplication.BPApplication.IsInitialized);
+            }
+            finally
+            {
+                engine.Stop();
+            }
             Assert.NotEmpty(BraroTro.Utility.GetEventLogEntries(DateTime.Now, "Lizenzkey ungültig oder abgelaufen. Es werden keine Aktionen mehr ausgeführt", start));
             Assert.False(File.Exists(Path.Combine(Folder, "ran.txt")));
         }

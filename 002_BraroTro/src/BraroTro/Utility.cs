@@ -157,8 +157,18 @@ namespace BraroTro
 
             using (var log = new EventLog(EventLogName))
             {
-                foreach (EventLogEntry entry in log.Entries)
+                int count = log.Entries.Count;
+                for (int i = 0; i < count; i++)
                 {
+                    EventLogEntry entry;
+                    try
+                    {
+                        entry = log.Entries[i];
+                    }
+                    catch (FormatException)
+                    {
+                        continue;   // ein Eintrag, den ein anderer Prozess gerade schreibt
+                    }
                     if (entry.Source == EventLogSource && entry.TimeGenerated >= DateFrom && entry.TimeGenerated <= DateTo
                         && (string.IsNullOrEmpty(Filter) || entry.Message.ContainsIgnoreCase(Filter)))
                     {
@@ -248,6 +258,7 @@ namespace BraroTro
 
         public static object DeserializeObject(string Xml, Type ObjectType)
         {
+            if (string.IsNullOrEmpty(Xml)) return null;
             var serializer = new XmlSerializer(ObjectType);
             using (var reader = new StringReader(Xml))
             {

@@ -24,7 +24,11 @@ namespace BraroTro
             DataSynchro, eSynK,
             // Namen, die 006 abfragt: kein Schlüssel wird auf sie abgebildet
             WorkflowEnterpriseEngine, WorkflowEnterpriseDistribution, WorkflowEngine, WorkflowDesigner, WorkformDesigner,
-            WorkflowMobileForm, WorkflowMonitor, Tempkey, AxaptaConnector, SageXrmConnector, SowaConnector, WhmEngine
+            WorkflowMobileForm, WorkflowMonitor, Tempkey, AxaptaConnector, SageXrmConnector, SowaConnector, WhmEngine,
+            // Namen, die 004 abfragt: kein Schlüssel wird auf sie abgebildet
+            WebForm, Full, DesignerWF2017, WorkformWF2017, EngineWF2017, SmallDesigner, Serverengine, Enginewartung, ResellerLicense,
+            BaseLicense, OfflineLicense, ProfessionalLicense, DatahouseLicense, WorkOrderLicense, PlaceholderLicense,
+            BPCloud2019, BPRest, NotInitialized, Revoked, WorkflowForms, BasicForms, WorkflowFormsMobile, BasicFormsMobile, MobileWFC, MobileWFCTester
         }
         public string LicenseTypeText
         {

@@ -95,6 +95,15 @@ namespace BraroTro
             }
         }
 
+        /// <summary>
+        /// Sendet eine Zeile an den Server (z.B. einen Befehl des Monitors)
+        /// </summary>
+        public void SendMessage(string Message)
+        {
+            byte[] buffer = Encoding.UTF8.GetBytes(Message + "\r\n");
+            _clientSocket.Send(buffer, buffer.Length, SocketFlags.None);
+        }
+
         public void StopListener()
         {
             if (_clientSocket == null)

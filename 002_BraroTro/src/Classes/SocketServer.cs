@@ -178,6 +178,7 @@ namespace BraroTro
                 socket.Send(accepted, SocketFlags.None);
 
                 _clients.Add(socket);
+                new Thread(() => ReceiveMessages(socket, receivedResponse)) { IsBackground = true }.Start();
 
                 StartServerAsync();     // Start a new connection
             }
@@ -185,6 +186,35 @@ namespace BraroTro
             {
                 if (_serverStarted)     // Not called by StopServer() 
                     throw;
+            }
+        }
+
+        // Lines sent by a client (commands of the monitor) are raised as MessageEvent
+        private void ReceiveMessages(Socket client, string received)
+        {
+            byte[] buffer = new byte[1024];
+            try
+            {
+                int bytesRead = 0;
+                do
+                {
+                    received += Encoding.UTF8.GetString(buffer, 0, bytesRead);
+                    int end;
+                    while ((end = received.IndexOf("\r\n")) >= 0)
+                    {
+                        string message = received.Substring(0, end);
+                        received = received.Substring(end + 2);
+                        if (message.StartsWith("listen"))   // the client's greeting has no delimiter
+                            message = message.Substring(6);
+                        if (message != string.Empty && MessageEvent != null)
+                            MessageEvent(this, new SocketMessageEventArgs(message, client));
+                    }
+                }
+                while ((bytesRead = client.Receive(buffer, 0, buffer.Length, SocketFlags.None)) > 0);
+            }
+            catch
+            {
+                // connection closed
             }
         }
 

@@ -63,7 +63,7 @@ namespace WorkflowCommon
                         this.LoadConnections();
                         break;
                     case PlaceholderTypeEnum.FixedValue:
-                        if (_placeholder.FixedDataType == PlaceholderDataTypeEnum.DateTime)
+                        if (_placeholder.FixedDataType == PlaceholderDataTypeEnum.Date)
                         {
                             DateTime MyDate;
 
@@ -79,8 +79,8 @@ namespace WorkflowCommon
                         this.txtDataType.Text = _placeholder.FixedDataTypeDisplay;
 
                         this.dtpValue.Location = this.txtValue.Location;
-                        this.dtpValue.Visible = (_placeholder.FixedDataType == PlaceholderDataTypeEnum.DateTime);
-                        this.txtValue.Visible = !(_placeholder.FixedDataType == PlaceholderDataTypeEnum.DateTime);
+                        this.dtpValue.Visible = (_placeholder.FixedDataType == PlaceholderDataTypeEnum.Date);
+                        this.txtValue.Visible = !(_placeholder.FixedDataType == PlaceholderDataTypeEnum.Date);
                         break;
                 }
 
@@ -103,7 +103,7 @@ namespace WorkflowCommon
 
             ConnectionSetting NewConnection = new ConnectionSetting();
             NewConnection.Name = "Main";
-            NewConnection.ConnectionType = ConnectionType.Local;
+            NewConnection.ConnectionType = ConnectionType.BueroPlus;
             NewConnection.ConnectionString = string.Empty;
             MyConnections.Add(NewConnection);
 
@@ -249,7 +249,7 @@ namespace WorkflowCommon
 
                             break;
 
-                        case PlaceholderDataTypeEnum.DateTime:
+                        case PlaceholderDataTypeEnum.Date:
                             _placeholder.Value = dtpValue.Value.ToString();
                             break;
 
@@ -280,7 +280,6 @@ namespace WorkflowCommon
                             break;
 
                         case PlaceholderDataTypeEnum.String:
-                        case PlaceholderDataTypeEnum.Text:
 
                             _placeholder.Value = txtValue.Text;
                             break;

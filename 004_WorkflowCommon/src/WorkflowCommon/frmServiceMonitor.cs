@@ -654,7 +654,7 @@ namespace WorkflowCommon
 			// 
 			// txtInfo
 			// 
-			this.txtInfo.BorderStyle = BorderStyle.None;
+			this.txtInfo.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			this.txtInfo.Dock = DockStyle.Fill;
 			this.txtInfo.Location = new Point(0, 27);
 			this.txtInfo.Name = "txtInfo";
@@ -771,7 +771,7 @@ namespace WorkflowCommon
 			this.Controls.Add(this.lblPort);
 			this.Controls.Add(this.txtServerName);
 			this.Controls.Add(this.lblServerName);
-			this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
+			this.Icon = SystemIcons.Application;
 			this.MinimumSize = new Size(720, 400);
 			this.Name = "frmServiceMonitor";
 			this.Text = "Dienst Monitor";

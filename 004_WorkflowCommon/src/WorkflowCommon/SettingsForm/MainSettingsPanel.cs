@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using BraroTro;
 using BpConst = BpApplication.BPApplication;
-using Stat = WorkflowEngine.Status;
 //
 namespace WorkflowCommon.SettingsForm
 {
@@ -550,7 +549,7 @@ namespace WorkflowCommon.SettingsForm
 			this.lblArbeitsdatum.Name = "lblArbeitsdatum";
 			this.lblArbeitsdatum.Size = new System.Drawing.Size(486, 62);
 			this.lblArbeitsdatum.TabIndex = 47;
-			this.lblArbeitsdatum.Text = resources.GetString("lblArbeitsdatum.Text");
+			this.lblArbeitsdatum.Text = "Liegt das Arbeitsdatum eines Büro+ Mandanten in der Vergangenheit, setzt Workflow+ es bei der Anmeldung auf das aktuelle Datum. Ohne die zweite Option geschieht dies nur innerhalb des gleichen Monats.";
 			// 
 			// MainSettingsPanel
 			// 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using BpConst = BpApplication.BPApplication; 
-using Stat = WorkflowEngine.Status;
 //
 //Configeinstellungen WF 5.13 
 

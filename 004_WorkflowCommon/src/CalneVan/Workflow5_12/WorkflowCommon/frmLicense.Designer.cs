@@ -533,7 +533,7 @@ namespace WorkflowCommon
             this.Controls.Add(this.grpTestVersion);
             this.Controls.Add(this.btnClose);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = System.Drawing.SystemIcons.Application;
             this.Name = "frmLicense";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using CMain;
+using static WorkflowCommon.CMain;
 using BraroTro;
 using WorkflowData;
 using WorkflowEngineNS;
@@ -100,7 +100,7 @@ namespace WorkflowCommon
             }
             else
             {
-                if (WorkflowData.Settings.LicenseKeyMain == String.Empty || WorkflowEngine.License.LicenseTypeE == Decryption.LicenseTypeEnum.TestLicense)
+                if (WorkflowData.Settings.LicenseKeyMain == String.Empty || WorkflowEngine.License.LicenseTypeE == Decryption.LicenseTypeEnum.Test)
                 {
                     if (CheckFullVersion())
                     {
@@ -121,11 +121,11 @@ namespace WorkflowCommon
                             return;
                         }
                     }
-                    if (decryption.LicenseTypeE == Decryption.LicenseTypeEnum.TestLicense)
+                    if (decryption.LicenseTypeE == Decryption.LicenseTypeEnum.Test)
                     {
                         grpTestVersion.Enabled = false;
                     }
-                    else if (decryption.LicenseTypeE == Decryption.LicenseTypeEnum.RuntimeLicense)
+                    else if (decryption.LicenseTypeE == Decryption.LicenseTypeEnum.Runtime)
                     {
                         grpTestVersion.Enabled = false;
                         grpEnterpriseVersion.Enabled = false;
@@ -157,7 +157,7 @@ namespace WorkflowCommon
                 BpApplication.BPApplication.GetKundendaten(ref _bpCustomerNo, ref _bpCompanyName, ref _bpZip);
                 if ((_bpCompanyName != String.Empty) && (_bpCustomerNo != String.Empty) && (_bpZip != String.Empty))
                 {
-                    var license = LicenseRestService.LicenseService.WorkflowLicenseGet(_bpCompanyName, _bpZip, WorkflowData.Settings.WorkflowModuleEnum.WorkflowMF);
+                    var license = LicenseRestService.LicenseService.WorkflowLicenseGet(_bpCompanyName, _bpZip, WorkflowData.Settings.WorkflowModuleEnum.MobileForms);
                     if (license == null)
                     {
                         return false;
@@ -187,14 +187,14 @@ namespace WorkflowCommon
                 BpApplication.BPApplication.GetKundendaten(ref _bpCustomerNo, ref _bpCompanyName, ref _bpZip);
                 if ((_bpCompanyName != String.Empty) && (_bpCustomerNo != String.Empty) && (_bpZip != String.Empty))
                 {
-                    var license = LicenseRestService.LicenseService.WorkflowLicenseGet(_bpCompanyName, _bpZip, WorkflowData.Settings.WorkflowModuleEnum.Workflow);
+                    var license = LicenseRestService.LicenseService.WorkflowLicenseGet(_bpCompanyName, _bpZip, WorkflowData.Settings.WorkflowModuleEnum.Designer);
                     if (license == null)
                     {
                         return false;
                     }
                     var decryption = new Decryption();
                     decryption.CheckLizenseKey(license.LicenseKeyString, _bpCompanyName);
-                    if ((WorkflowData.Settings.LicenseKey == license.LicenseKeyString) && (decryption.LicenseTypeE == Decryption.LicenseTypeEnum.TestLicense))
+                    if ((WorkflowData.Settings.LicenseKey == license.LicenseKeyString) && (decryption.LicenseTypeE == Decryption.LicenseTypeEnum.Test))
                     {
                         return false;
                     }
@@ -204,7 +204,7 @@ namespace WorkflowCommon
                         return true;
                     }
                     var key = String.Empty;
-                    var module = _settingMode == RegistrationModeEnum.Enterprise ? WorkflowData.Settings.WorkflowModuleEnum.Workflow : WorkflowData.Settings.WorkflowModuleEnum.WorkflowWF;
+                    var module = _settingMode == RegistrationModeEnum.Enterprise ? WorkflowData.Settings.WorkflowModuleEnum.Designer : WorkflowData.Settings.WorkflowModuleEnum.Workform;
                     license = LicenseRestService.LicenseService.WorkflowLicenseGet(_bpCompanyName, _bpZip, module);
                     if (license != null)
                     {

@@ -104,7 +104,7 @@ namespace WorkflowCommon.SettingsForm
 
                 switch (checkKey.LicenseTypeE)
                 {
-                    case BraroTro.Decryption.LicenseTypeEnum.Mobile:
+                    case BraroTro.Decryption.LicenseTypeEnum.MobileForms:
                         if (dec != null)
                         {
                             if (dec.LicenseTypeE == BraroTro.Decryption.LicenseTypeEnum.MobileWFC)

@@ -297,7 +297,7 @@ namespace WorkflowCommon.SignalRClient
             ReadOnly = false;
             WordWrap = true;
             MaxLength = 0;
-            KeyboardType = KeyboardTypeEnum.Normal;
+            KeyboardType = KeyboardTypeEnum.Default;
             DisableKeyboard = false;
         }
     }

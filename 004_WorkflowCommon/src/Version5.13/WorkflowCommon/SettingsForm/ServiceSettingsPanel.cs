@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using BraroTro;
 using WorkflowCommon;
 using WorkflowData;
-using WorkflowEngine;
 using WorkflowPlugin;
 
 namespace WorkflowCommon.SettingsForm

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using WorkflowData;
-using WorkflowData.BueroPlus;
 using MSDASC;
 using ADODB;
-using WorkflowBatchInstaller;
 
 namespace WorkflowCommon.SettingsForm
 {
@@ -77,7 +75,7 @@ namespace WorkflowCommon.SettingsForm
 			}
 
 			ConnectionSetting conSetting = (ConnectionSetting)connectionSettingBindingSource.Current;
-			if (conSetting.ConnectionType == ConnectionType.Database)
+			if (conSetting.ConnectionType == ConnectionType.OLEDB)
 			{
 				ConnectionLoadTableDefDB(conSetting);
 			}
@@ -313,7 +311,7 @@ namespace WorkflowCommon.SettingsForm
 				while (Name == string.Empty);
 
 				ConnectionSetting conSetting = new ConnectionSetting();
-				conSetting.ConnectionType = ConnectionType.Database;
+				conSetting.ConnectionType = ConnectionType.OLEDB;
 				conSetting.Name = Name;
 				conSetting.ConnectionString = adoConnection.ConnectionString;
 				this.connectionSettingBindingSource.Add(conSetting);
@@ -365,7 +363,7 @@ namespace WorkflowCommon.SettingsForm
 			}
 
 			ConnectionSetting conSetting = (ConnectionSetting)connectionSettingBindingSource.Current;
-			if (conSetting.ConnectionType == ConnectionType.Database)
+			if (conSetting.ConnectionType == ConnectionType.OLEDB)
 			{
 				ConnectionEditDatabase(conSetting);
 			}

@@ -353,7 +353,7 @@ partial class frmSettings2
         Controls.Add(btnOk);
         Controls.Add(panel1);
         Controls.Add(selectionList1);
-        Icon = (Icon)resources.GetObject("$this.Icon");
+        Icon = SystemIcons.Application;
         MaximizeBox = false;
         MinimizeBox = false;
         MinimumSize = new Size(656, 436);

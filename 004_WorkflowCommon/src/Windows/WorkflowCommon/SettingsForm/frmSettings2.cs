@@ -18,7 +18,9 @@ public partial class frmSettings2 : Form
         WebForm,
         WebApi,
         Engine,
-        Installer
+        Installer,
+        None,
+        MobileWebForms
     }
 
     public enum SettingsTabEnum
@@ -299,16 +301,16 @@ public partial class frmSettings2 : Form
                     break;
                 case "LicenseKey" when setting.EntryValue != "":
                     var decr = new Decryption();
-                    _ = decr.CheckLizenseKey(setting.EntryValue, Settings.BPCompanyName);
+                    decr.CheckLizenseKey(setting.EntryValue, Settings.BPCompanyName);
 
                     switch (decr.LicenseTypeE)
                     {
-                        case Decryption.LicenseTypeEnum.LicenseKeyUnknown:
+                        case Decryption.LicenseTypeEnum.None:
                             break;
-                        case Decryption.LicenseTypeEnum.LicenseKeyInvalid:
+                        case Decryption.LicenseTypeEnum.Invalid:
                             break;
                         case Decryption.LicenseTypeEnum.BaseLicense:
-                        case Decryption.LicenseTypeEnum.TrialLicense:
+                        case Decryption.LicenseTypeEnum.Test:
                         case Decryption.LicenseTypeEnum.OfflineLicense:
                         case Decryption.LicenseTypeEnum.ProfessionalLicense:
                             Settings.LicenseKey = setting.EntryValue;
@@ -323,8 +325,8 @@ public partial class frmSettings2 : Form
                             }
 
                             break;
-                        case Decryption.LicenseTypeEnum.WorkFormLicense:
-                        case Decryption.LicenseTypeEnum.WebFormLicense:
+                        case Decryption.LicenseTypeEnum.Workform:
+                        case Decryption.LicenseTypeEnum.WebForm:
                             if (settingsMode == SettingsModeEnum.WebForm ||
                                 settingsMode == SettingsModeEnum.WorkForm)
                             {
@@ -333,7 +335,7 @@ public partial class frmSettings2 : Form
                             }
 
                             break;
-                        case Decryption.LicenseTypeEnum.WebApiLicense:
+                        case Decryption.LicenseTypeEnum.WebApi:
                         case Decryption.LicenseTypeEnum.PlaceholderLicense:
                             if (settingsMode == SettingsModeEnum.WebApi)
                             {
@@ -342,7 +344,7 @@ public partial class frmSettings2 : Form
                             }
 
                             break;
-                        case Decryption.LicenseTypeEnum.MobileFormsLicense:
+                        case Decryption.LicenseTypeEnum.MobileForms:
                             if (settingsMode != SettingsModeEnum.Designer)
                             {
                                 Settings.LicenseKey = setting.EntryValue;

@@ -157,7 +157,7 @@ namespace WorkflowCommon.Controls {
 		  e.Graphics.DrawLine(pen, 0, 2, ((Panel)sender).Size.Width, 2);
 	  }
 
-	  public void LoadPluginDetails(Plugin pluginDetail, License pluginLicense) {
+	  public void LoadPluginDetails(Plugin pluginDetail, WorkflowEngineNS.LicenseRestService.Model.License pluginLicense) {
 		  AddDetail("Name:", $"{pluginDetail.PluginName} ({pluginDetail.ActualVersion})", true, false);
 		  AddDetail("Entwickler:", pluginDetail.Developer.CustomerName, true, false);
 		  AddDetail("Webseite:", pluginDetail.SupportUrl, true, false);

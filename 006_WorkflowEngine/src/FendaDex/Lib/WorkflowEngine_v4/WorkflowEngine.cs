@@ -23,6 +23,7 @@ namespace WorkflowEngineNS
 
         #region Objekte
         private System.Timers.Timer _timer;
+        private bool _stopped;
         private IONET.FileSystemWatcher _fileWatcher;
         private string _workingDirectory;
         private bool _hasNewFile;
@@ -97,6 +98,7 @@ namespace WorkflowEngineNS
             }
 
             SendMessage("Start Timer", 0, MessageTypeEnum.Info, EventIdEnum.InitCompany10022);
+            _stopped = false;
             _timer.Start();
         }
         public void Start()
@@ -139,6 +141,7 @@ namespace WorkflowEngineNS
         }
         public void Stop()
         {
+            _stopped = true;
             _timer.Stop();
             _fileWatcher.EnableRaisingEvents = false;
             foreach (ThreadInfo thi in _threadList)
@@ -154,10 +157,19 @@ namespace WorkflowEngineNS
                 thi.WorkflowThread.Abort();
             }
         }
+        /// <summary>
+        /// Bricht den laufenden Workflow ab (Befehl "break" des Dienst Monitors)
+        /// </summary>
+        public void BreakWorkflow(string WorkflowName)
+        {
+            foreach (ThreadInfo thi in _threadList.Where(x => Path.GetFileName(x.Filename) == WorkflowName).ToList())
+                thi.CancelScript();
+        }
         public void Continue()
         {
             _fileChangesDetected = true;
             CheckChanges();
+            _stopped = false;
             _timer.Start();
             _fileWatcher.EnableRaisingEvents = true;
         }
@@ -197,7 +209,7 @@ namespace WorkflowEngineNS
             }
             finally
             {
-                this._timer.Enabled = true;
+                this._timer.Enabled = !_stopped;
             }
         }
         private void DoJob()

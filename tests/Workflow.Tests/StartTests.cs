@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using BraroTro;
+using WorkflowCommon;
+using WorkflowCommon.SignalRClient;
+using WorkflowData;
+using Xunit;
+
+namespace Workflow.Tests
+{
+    /// <summary>
+    /// The program as a user starts it: WorkflowPlus.exe with its settings in the registry (CMain).
+    /// </summary>
+    public class StartTests
+    {
+        /// <summary>Settings for the service: a working directory with the BüroPlus stand-in's data and a free monitor port.</summary>
+        internal static void ConfigureService()
+        {
+            CMain.ReadConfig();
+            EngineTests.Folder = TestFiles.NewFolder();
+            TestFiles.BueroPlus(EngineTests.Folder);
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            Settings.MessageServerPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            Settings.ServerName = "127.0.0.1";
+            CMain.SaveConfig();
+        }
+
+        internal class Service : IDisposable
+        {
+            public readonly Process Process;
+            public readonly BlockingCollection<string> Lines = new BlockingCollection<string>();
+
+            public Service()
+            {
+                string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkflowPlus.exe");
+                bool mono = Type.GetType("Mono.Runtime") != null;
+                var info = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : string.Empty) + "service")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                };
+                Process = Process.Start(info);
+                Process.OutputDataReceived += (s, e) => { if (e.Data != null) Lines.Add(e.Data); };
+                Process.BeginOutputReadLine();
+            }
+
+            public string WaitFor(string text)
+            {
+                string line;
+                while (Lines.TryTake(out line, 30000))
+                {
+                    if (line.Contains(text)) return line;
+                }
+                throw new TimeoutException("Keine Ausgabe mit " + text);
+            }
+
+            public void Dispose()
+            {
+                if (!Process.HasExited) Process.Kill();
+            }
+        }
+
+        [Fact]
+        public void ServiceLoadsWorkflowsReachesBueroPlusAndStopsWithoutLicence()
+        {
+            ConfigureService();
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            string due = EngineTests.SaveWorkflow(new Trigger { TriggerType = DataTypeEnum.Time }, new Worker { Script = "Sleep(1)" });
+            string later = EngineTests.SaveWorkflow(new Trigger { TriggerType = DataTypeEnum.Time, NextExecution = DateTime.Now.AddDays(1) }, new Worker { Script = "Sleep(1)" });
+
+            using (var service = new Service())
+            {
+                service.WaitFor("Com Activ Initialisiert");
+                string loaded = service.WaitFor("Workflows:");
+                Assert.Contains(Path.GetFileName(due), loaded);
+                Assert.Contains(Path.GetFileName(later), loaded);
+                service.WaitFor("Workflow+ Dienst beendet");
+                Assert.True(service.Process.WaitForExit(10000));
+            }
+            Assert.NotEmpty(Utility.GetEventLogEntries(DateTime.Now, "Lizenzkey ungültig oder abgelaufen", start));
+        }
+
+        [Fact]
+        public void MonitorShowsTheServicesWorkflowsAndSendsBreak()
+        {
+            ConfigureService();
+            string file = EngineTests.SaveWorkflow(new Trigger { Title = "Morgen", TriggerType = DataTypeEnum.Time, NextExecution = DateTime.Now.AddDays(1) }, new Worker { Script = "Sleep(1)" });
+            string name = Path.GetFileName(file);
+
+            using (var service = new Service())
+            {
+                service.WaitFor("Workflows:");
+                var infos = new BlockingCollection<WorkflowInfoList>();
+                var messages = new BlockingCollection<string>();
+                var client = new MessageClient(false);
+                client.WorkflowInfoEvent += list => infos.Add(list);
+                client.MessageEvent += message => messages.Add(message);
+                Assert.True(client.Start(Settings.ServerName, Settings.MessageServerPort));
+                client.GetWorkflowInfo();
+                client.GetMobileDeviceStateInfo();
+
+                WorkflowInfoList info;
+                Assert.True(infos.TryTake(out info, 30000));
+                Assert.Equal("Morgen", info.Single(w => w.WorkflowName == name).TriggerList.Single().TriggerName);
+                string state;
+                while (messages.TryTake(out state, 30000) && !state.StartsWith("#MobileDeviceState:")) { }
+                Assert.Equal("#MobileDeviceState:0", state);
+
+                client.SendCommonData("WorkflowCommand", "break;" + name);
+                Assert.Contains(name, service.WaitFor("durch den Monitor"));
+                client.Dispose();
+            }
+        }
+    }
+}
