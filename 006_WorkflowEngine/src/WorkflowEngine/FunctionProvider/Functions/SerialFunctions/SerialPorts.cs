@@ -63,7 +63,12 @@ namespace WorkflowEngineNS.Functions.SerialFunctions
             Port.StopBits = GetStopBits(stopBits);
             Port.DtrEnable = dtrEnable;
             Port.Handshake = GetHandshake(handshake);
-            Port.DiscardNull = discardNull;
+            //Mono implementiert DiscardNull und ReceivedBytesThreshold nicht (NotImplementedException)
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            if (!mono || discardNull)
+            {
+                Port.DiscardNull = discardNull;
+            }
             Port.RtsEnable = rtsEnable;
             if (bufferSize > 0)
             {
@@ -71,7 +76,10 @@ namespace WorkflowEngineNS.Functions.SerialFunctions
                 Port.WriteBufferSize = bufferSize;
             }
 
-            Port.ReceivedBytesThreshold = 1;
+            if (!mono)
+            {
+                Port.ReceivedBytesThreshold = 1;
+            }
 
             try
             {
