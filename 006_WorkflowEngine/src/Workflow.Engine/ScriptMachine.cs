@@ -1186,6 +1186,9 @@ namespace WorkflowEngineNS
                         case "false": return false;
                         case "lastexecutiontimestamp": return _machine._lastExecution;
                     }
+                    // Funktionen ohne Parameter werden auch ohne Klammern aufgerufen (Now, NowDate, cCrLf, cTab)
+                    IWorkflowFunction function;
+                    if (!_machine.VariableExists(name) && _machine._functionMain.GetFunction(name.ToLower(), out function)) return _machine.CallFunction(name, new object[0]);
                     return _machine.GetVariableValue(name);
                 }
 

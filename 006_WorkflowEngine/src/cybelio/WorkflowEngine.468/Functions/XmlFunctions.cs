@@ -414,6 +414,8 @@ namespace WorkflowEngineNS.Functions.XmlFunctions
             // wenn das erste Element im Input kein XML Element ist
             if (Parameter[0].GetType().Name != "XmlElement")
             {
+                if (Parameter.Length < 3)
+                    throw new Exception("Ungültige Anzahl Parameter in Funktionsaufruf");
                 fileNameOrElementName = GetString(Parameter[0]).ToLower();
                 xPath = GetString(Parameter[1]);
                 elementName = GetString(Parameter[2]);

@@ -39,7 +39,7 @@ namespace WorkflowEngineNS.Functions.FileSystemFunctions
                 case VarType.String: return flatFile.GetText(intColIndex);
                 case VarType.Integer: return flatFile.GetInt(intColIndex);
                 case VarType.Decimal: return flatFile.GetDecimal(intColIndex);
-                case VarType.Date: string strFormat = Parameter[2].ToString();
+                case VarType.Date: string strFormat = Parameter.Length > 2 ? Parameter[2].ToString() : string.Empty;
                                   return flatFile.GetDateTime(intColIndex, strFormat);
             }
 
