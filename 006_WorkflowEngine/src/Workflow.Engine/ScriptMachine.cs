@@ -755,7 +755,7 @@ namespace WorkflowEngineNS
         {
             if (_dbData != null && string.Equals(_dbData.TableName, TableName, StringComparison.OrdinalIgnoreCase)) return _dbData;
             OleDbDataClass data;
-            return _databaseObjects.TryGetValue(TableName, out data) ? data : null;
+            return _databaseObjects.TryGetValue(TableName.ToLower(), out data) ? data : null;
         }
 
         private object SpecialFunction(BaseFunction.SpecialFunctionEnum SpecialFunction, object Data)
@@ -832,7 +832,10 @@ namespace WorkflowEngineNS
             function.BueroPlusDataObjects = _bueroPlusDataObjects;
             function.BueroPlusDetailTables = _bueroPlusDetailTables;
             function.UserName = Settings.BPLoginName;
-            return function.Execute(args);
+            object result = function.Execute(args);
+            // mit SqlGetTable geladene Tabellen stehen den übrigen Funktionen unter "verbindung:tabelle" zur Verfügung
+            if (result is OleDbDataClass data) _databaseObjects[data.TableName.ToLower()] = data;
+            return result;
         }
 
         private void Plugin_SendMessage(string Message, WorkflowPlugin.MessageTypeEnum MessageType)
