@@ -797,6 +797,11 @@ namespace WorkflowEngineNS
                 ExecuteSubScript(args);
                 return true;
             }
+            if (lname == "gettablerange")
+            {
+                CheckLicensed("GetTableRange");
+                return GetTableRange(args);
+            }
 
             if (name.Contains("."))
             {
@@ -863,6 +868,17 @@ namespace WorkflowEngineNS
             if (worker == null) throw new Exception(string.Format("Skript '{0}' nicht gefunden", scriptName));
 
             ExecuteLines(ScriptLine.GetLines(worker.Script ?? string.Empty));
+        }
+
+        /// <summary>
+        /// GetTableRange("Tabelle", "IndexName", "IndexFeld", "RangeStart", "RangeEnd"): setzt einen Bereich auf eine Büro+ Tabelle
+        /// </summary>
+        private bool GetTableRange(object[] args)
+        {
+            if (args.Length != 5) throw new Exception("Ungültige Anzahl Parameter in Funktionsaufruf");
+            BPDataset dataset = GetBpDataset(GetString(args[0]));
+            if (dataset == null) throw new Exception(string.Format("Tabelle {0} nicht vorhanden", args[0]));
+            return dataset.SetRangeFilter(GetString(args[1]), GetString(args[2]), args[3], args[4]);
         }
 
         #endregion
