@@ -177,6 +177,8 @@ EndIf";
             var engine = new WorkflowEngine();
             WorkflowInfoList info = null;
             var stopped = new System.Threading.ManualResetEvent(false);
+            var messages = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            engine.DebugEvent += (s, e) => messages.Enqueue(e.Message);
             engine.WorkflowInfoEvent += list => info = info ?? list;
             engine.ServiceStop += (s, e) => stopped.Set();
             try
@@ -185,8 +187,8 @@ EndIf";
 
                 Assert.Equal(2, info.Count);
                 Assert.Contains(info, w => w.TriggerList.Single().TriggerName == "Später");
+                Assert.Contains("Com Activ Initialisiert", messages);
                 Assert.True(stopped.WaitOne(30000));
-                Assert.True(BpApplication.BPApplication.IsInitialized);
             }
             finally
             {
