@@ -3,10 +3,12 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using WorkflowCommon.Controls;
 using System.Threading;
 using BraroTro;
 using WorkflowCommon;
-using WorkflowCommon.SignalRClient;
 using WorkflowData;
 using Xunit;
 
@@ -87,34 +89,35 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void MonitorShowsTheServicesWorkflowsAndSendsBreak()
+        public void MonitorShowsTheServicesMessagesAndWorkflowsAndSendsBreak()
         {
             ConfigureService();
+            Settings.ServiceLifeSignIntervalSec = 1;
+            CMain.SaveConfig();
             string file = EngineTests.SaveWorkflow(new Trigger { Title = "Morgen", TriggerType = DataTypeEnum.Time, NextExecution = DateTime.Now.AddDays(1) }, new Worker { Script = "Sleep(1)" });
             string name = Path.GetFileName(file);
 
             using (var service = new Service())
+            using (var dialogs = new Windows.Dialogs())
             {
                 service.WaitFor("Workflows:");
-                var infos = new BlockingCollection<WorkflowInfoList>();
-                var messages = new BlockingCollection<string>();
-                var client = new MessageClient(false);
-                client.WorkflowInfoEvent += list => infos.Add(list);
-                client.MessageEvent += message => messages.Add(message);
-                Assert.True(client.Start(Settings.ServerName, Settings.MessageServerPort));
-                client.GetWorkflowInfo();
-                client.GetMobileDeviceStateInfo();
+                var monitor = new frmServiceMonitor();
+                monitor.Show();
+                var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                var cards = (UCWorkflowInfoList)typeof(frmServiceMonitor).GetField("ucWorkflowInfoList", flags).GetValue(monitor);
+                var info = Windows.Find<RichTextBox>(monitor, "txtInfo");
+                Windows.Pump(() => cards.Controls.Find("flowLayoutPanel1", true).Single().Controls.Count > 0 && info.Text.Contains("LifeSign"));
 
-                WorkflowInfoList info;
-                Assert.True(infos.TryTake(out info, 30000));
-                Assert.Equal("Morgen", info.Single(w => w.WorkflowName == name).TriggerList.Single().TriggerName);
-                string state;
-                while (messages.TryTake(out state, 30000) && !state.StartsWith("#MobileDeviceState:")) { }
-                Assert.Equal("#MobileDeviceState:0", state);
+                UCWorkflowInfo card = cards.Controls.Find("flowLayoutPanel1", true).Single().Controls.OfType<UCWorkflowInfo>().Single();
+                Assert.Equal(name, card.WorkflowName);
+                Assert.Contains("LifeSign (1s)", info.Text);
+                Assert.Equal("0", Windows.Find<Label>(monitor, "lblDeviceCount").Text);
+                Assert.Empty(dialogs.Texts);
 
-                client.SendCommonData("WorkflowCommand", "break;" + name);
+                // "break" on the card (offered while the workflow runs) reaches the service
+                typeof(frmServiceMonitor).GetMethod("ucWorkflowInfoList_WorkflowCommand", flags).Invoke(monitor, new object[] { card, "break" });
                 Assert.Contains(name, service.WaitFor("durch den Monitor"));
-                client.Dispose();
+                monitor.Close();
             }
         }
     }
