@@ -8,6 +8,7 @@ using WorkflowCommon.Controls;
 using WorkflowCommon.SettingsForm;
 using WorkflowData;
 using Xunit;
+using static Workflow.Tests.Windows;
 
 namespace Workflow.Tests
 {
@@ -17,17 +18,12 @@ namespace Workflow.Tests
     /// </summary>
     public class SettingsWindowTests
     {
-        private static T Find<T>(Control root, string name) where T : Control => Windows.Find<T>(root, name);
-        private static Control Select(frmSettings2 window, string command) => Windows.Select(window, command);
-        private static frmSettings2 OpenSettings() => Windows.OpenSettings();
-        private static void Pump(Func<bool> until) => Windows.Pump(until);
-        private static void Configure() => Windows.Configure();
 
         [Fact]
         public void EachSelectorShowsItsPanelAndTypedValuesAreSavedAndShownAgain()
         {
             Configure();
-            using (var dialogs = new Windows.Dialogs())
+            using (var dialogs = new Dialogs())
             {
                 frmSettings2 window = OpenSettings();
                 var panels = new Dictionary<string, string>
@@ -70,7 +66,7 @@ namespace Workflow.Tests
         {
             Configure();
             string keyBefore = Settings.LicenseKey;
-            using (var dialogs = new Windows.Dialogs())
+            using (var dialogs = new Dialogs())
             {
                 frmSettings2 window = OpenSettings();
                 Select(window, "License");
