@@ -158,7 +158,7 @@ namespace BraroTro
             using (var log = new EventLog(EventLogName))
             {
                 int count = log.Entries.Count;
-                for (int i = 0; i < count; i++)
+                for (int i = count - 1; i >= 0; i--)   // von hinten: das Protokoll ist chronologisch
                 {
                     EventLogEntry entry;
                     try
@@ -169,6 +169,7 @@ namespace BraroTro
                     {
                         continue;   // ein Eintrag, den ein anderer Prozess gerade schreibt
                     }
+                    if (entry.TimeGenerated < DateFrom) break;
                     if (entry.Source == EventLogSource && entry.TimeGenerated >= DateFrom && entry.TimeGenerated <= DateTo
                         && (string.IsNullOrEmpty(Filter) || entry.Message.ContainsIgnoreCase(Filter)))
                     {
