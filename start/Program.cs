@@ -23,11 +23,13 @@ namespace WorkflowPlus
             {
                 case "service":
                     CMain.ReadConfig();
+                    PluginHelper.InstallPlugins(true);   // heruntergeladene und entfernte Plugins beim Programmstart
                     RunService();
                     return 0;
 
                 case "settings":
                     CMain.ReadConfig();
+                    PluginHelper.InstallPlugins(true);
                     Application.EnableVisualStyles();
                     var settings = new frmSettings2(frmSettings2.SettingsModeEnum.Engine, frmSettings2.SettingsTabEnum.MainSettings, string.Empty);
                     settings.SaveSettingsEvent += CMain.SaveConfig;

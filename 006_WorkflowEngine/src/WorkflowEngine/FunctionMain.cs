@@ -373,7 +373,7 @@ namespace WorkflowEngineNS.Functions
                     var plugin = new WorkflowPluginInfo(assembly.GetName().Name);
                     plugin.Version = assembly.GetName().Version.ToString();
                     string FolderName = PluginPath.Replace(GetPluginFolder(), string.Empty);
-                    if (FolderName.StartsWith("\\")) FolderName = FolderName.Substring(1);
+                    if (FolderName.StartsWith(Path.DirectorySeparatorChar.ToString())) FolderName = FolderName.Substring(1);
                     plugin.FolderName = FolderName;
                     Type[] types = null;
                     try
