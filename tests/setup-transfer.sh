@@ -80,6 +80,9 @@ import base64, functools, http.server, sys
 root, auth = sys.argv[1], base64.b64encode(sys.argv[2].encode()).decode()
 
 class Handler(http.server.SimpleHTTPRequestHandler):
+    # HTTP/1.1 with lengths: Mono's client retries a 401 with credentials on a kept-alive connection
+    protocol_version = "HTTP/1.1"
+
     def _allowed(self):
         if not self.path.startswith("/geschuetzt/") or self.headers.get("Authorization") == "Basic " + auth:
             return True
