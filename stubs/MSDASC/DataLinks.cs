@@ -1,9 +1,6 @@
 // Stand-in for the Windows OLE DB "Data Links" dialog (COM MSDASC.DataLinks) and the ADODB connection object it fills.
 // Only what ConnectionsSettingsPanel calls: DataLinks.PromptNew / PromptEdit, ADODB _Connection.ConnectionString.
 // Instead of the provider wizard it asks for the connection string in a small dialog and returns it in the same way.
-using System.Drawing;
-using System.Windows.Forms;
-
 namespace ADODB
 {
     public interface _Connection
@@ -45,29 +42,12 @@ namespace MSDASC
             return true;
         }
 
+        /// <summary>Fragt die Verbindungszeichenfolge ab (VB InputBox); null bei Abbruch.</summary>
         private static string Prompt(string connectionString)
         {
-            using (var form = new Form())
-            {
-                var label = new Label { Text = "Verbindungszeichenfolge (z.B. Provider=MSDASQL;Data Source=<DSN>):", Location = new Point(12, 12), AutoSize = true };
-                var textBox = new TextBox { Text = connectionString ?? string.Empty, Location = new Point(12, 36), Width = 460 };
-                var btnOk = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(316, 70) };
-                var btnCancel = new Button { Text = "Abbrechen", DialogResult = DialogResult.Cancel, Location = new Point(397, 70) };
-                form.Text = "Datenverknüpfungseigenschaften";
-                form.ClientSize = new Size(484, 106);
-                form.FormBorderStyle = FormBorderStyle.FixedDialog;
-                form.StartPosition = FormStartPosition.CenterParent;
-                form.MaximizeBox = false;
-                form.MinimizeBox = false;
-                form.AcceptButton = btnOk;
-                form.CancelButton = btnCancel;
-                form.Controls.AddRange(new Control[] { label, textBox, btnOk, btnCancel });
-                if (form.ShowDialog() != DialogResult.OK)
-                {
-                    return null;
-                }
-                return textBox.Text;
-            }
+            string text = Microsoft.VisualBasic.Interaction.InputBox("Verbindungszeichenfolge (z.B. Provider=MSDASQL;Data Source=<DSN>):",
+                "Datenverknüpfungseigenschaften", connectionString ?? string.Empty);
+            return text == string.Empty ? null : text;
         }
     }
 }
