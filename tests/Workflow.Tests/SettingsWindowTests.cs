@@ -54,11 +54,14 @@ namespace Workflow.Tests
             Assert.Equal("smtp.beispiel.ch", Settings.SmtpServer);
             Settings.SmtpServer = string.Empty;
 
-            frmSettings2 again = OpenSettings();
-            Select(again, "EMail");
-            Assert.Equal("smtp.beispiel.ch", Find<TextBox>(again, "txtMailSmtpServer").Text);
-            Assert.Equal("2525", Find<TextBox>(again, "txtMailPort").Text);
-            again.Close();
+            using (new Dialogs())
+            {
+                frmSettings2 again = OpenSettings();
+                Select(again, "EMail");
+                Assert.Equal("smtp.beispiel.ch", Find<TextBox>(again, "txtMailSmtpServer").Text);
+                Assert.Equal("2525", Find<TextBox>(again, "txtMailPort").Text);
+                again.Close();
+            }
         }
 
         [Fact]
