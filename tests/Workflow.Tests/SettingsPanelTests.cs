@@ -75,6 +75,56 @@ namespace Workflow.Tests
         };
 
         [Fact]
+        public void DatabaseConnectionIsAddedWithItsTableStructureEditedDeletedAndSavedWithTheSettings()
+        {
+            Windows.Configure();
+            string table = "artikel_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var db = new OleDbDataClass(new ConnectionSetting { Name = "PG", ConnectionType = ConnectionType.OLEDB, ConnectionString = DatabaseTests.ConnectionString }, table))
+            {
+                db.ExecuteNoneQuery($"CREATE TABLE {table} (artnr integer primary key, bezeichnung varchar(50))");
+            }
+            using (var dialogs = new Windows.Dialogs())
+            {
+                frmSettings2 window = Windows.OpenSettings();
+                Windows.Select(window, "Connection");
+                var grid = Find<DataGridView>(window, "dataGridViewConnections");
+
+                // Data Links: the connection string; InputBox: a name with a blank is refused, then a valid one
+                Answer(dialogs, "Form", Type(DatabaseTests.ConnectionString), Type("Lager 1"), Type("Lager"));
+                Find<Button>(window, "btnAddConnection").PerformClick();
+                Assert.Equal(new[] { "Sonderzeichen und Leerschläge sind nicht erlaubt", "Datenstruktur erfolgreich ausgelesen." }, dialogs.Texts.Where(t => !t.StartsWith("Die Tabellenstruktur der Verbindung")));
+                string xml = File.ReadAllText(Settings.TableXmlFile("Lager"));
+                Assert.Contains(table, xml);
+                Assert.Contains("bezeichnung", xml);
+                Assert.Equal(2, grid.Rows.Count);
+
+                // edit: the Data Links dialog shows the connection string, the InputBox the name
+                var shown = new List<string>();
+                Answer(dialogs, "Form",
+                    form => { shown.Add(form.Controls.OfType<TextBox>().Single().Text); Type(DatabaseTests.ConnectionString)(form); },
+                    form => { shown.Add(form.Controls.OfType<TextBox>().Single().Text); Type("Lagerbestand")(form); });
+                ClickCell(grid, 1, "colBtnEdit");
+                Windows.Pump(() => shown.Count == 2 && grid.Rows[1].Cells["colName"].Value as string == "Lagerbestand");
+                Assert.Equal(new[] { DatabaseTests.ConnectionString, "Lager" }, shown);
+
+                // delete the BüroPlus connection "Filiale"
+                ClickCell(grid, 0, "colDelete");
+                Assert.Contains("Möchten Sie die Verbindung Filiale wirklich löschen?", dialogs.Texts);
+                Assert.Equal(1, grid.Rows.Count);
+
+                Find<Button>(window, "btnOk").PerformClick();
+                Application.DoEvents();
+            }
+
+            Settings.Connections = new List<ConnectionSetting>();
+            CMain.ReadConfig();
+            var connection = Assert.Single(Settings.Connections);
+            Assert.Equal("Lagerbestand", connection.Name);
+            Assert.Equal(ConnectionType.OLEDB, connection.ConnectionType);
+            Assert.Equal(DatabaseTests.ConnectionString, connection.ConnectionString);
+        }
+
+        [Fact]
         public void BueroPlusCompanyIsTestedAddedAndTheTableStructuresAreLoaded()
         {
             Windows.Configure();

@@ -44,7 +44,20 @@ namespace WorkflowData
         }
         else
         {
-          dtTables = dbConnection.GetSchema("Tables");
+          try
+          {
+            dtTables = dbConnection.GetSchema("Tables");
+          }
+          catch (ArgumentNullException) when (Type.GetType("Mono.Runtime") != null)
+          {
+            // Mono's System.Data has no ODBC metadata (xmlStream): the tables from the information schema
+            dtTables = new DataTable();
+            using (var cmd = new System.Data.Odbc.OdbcCommand("SELECT table_schema, table_name FROM information_schema.tables WHERE table_type = 'BASE TABLE' AND table_schema NOT IN ('pg_catalog', 'information_schema')", (System.Data.Odbc.OdbcConnection)dbConnection))
+            using (var reader = cmd.ExecuteReader())
+            {
+              dtTables.Load(reader);
+            }
+          }
         }
 
         // get all tables
