@@ -59,19 +59,25 @@ namespace Workflow.Tests
             Application.DoEvents();
         }
 
-        /// <summary>frmLoadTables: waits until the tables are loaded, keeps its info text and closes it.</summary>
+        /// <summary>
+        /// frmLoadTables: waits until the tables are loaded, keeps its info text and closes it. A timer looks, not a
+        /// BeginInvoke of itself: that one would keep the form's own DoEvents (in its progress event) busy for ever.
+        /// </summary>
         private static Action<Form> CloseWhenLoaded(List<string> infos) => form =>
         {
             var button = form.Controls.OfType<Button>().Single();
             var label = form.Controls.OfType<Label>().Single();
-            if (button.Text == "Schliessen" && label.Text != "Tabellenstruktur wird geladen...")
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
             {
-                infos.Add(label.Text);
-                button.PerformClick();
-                return;
-            }
-            System.Threading.Thread.Sleep(50);
-            form.BeginInvoke(CloseWhenLoaded(infos), form);
+                if (button.Text == "Schliessen" && label.Text != "Tabellenstruktur wird geladen...")
+                {
+                    timer.Dispose();
+                    infos.Add(label.Text);
+                    button.PerformClick();
+                }
+            };
+            timer.Start();
         };
 
         [Fact]
