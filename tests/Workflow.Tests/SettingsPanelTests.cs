@@ -83,6 +83,7 @@ namespace Workflow.Tests
         [Fact]
         public void DatabaseConnectionIsAddedWithItsTableStructureEditedDeletedAndSavedWithTheSettings()
         {
+            const string missing = "Provider=MSDASQL;Data Source=Fehlt";
             Windows.Configure();
             string table = "artikel_" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (var db = new OleDbDataClass(new ConnectionSetting { Name = "PG", ConnectionType = ConnectionType.OLEDB, ConnectionString = DatabaseTests.ConnectionString }, table))
@@ -95,23 +96,27 @@ namespace Workflow.Tests
                 Windows.Select(window, "Connection");
                 var grid = Find<DataGridView>(window, "dataGridViewConnections");
 
-                // Data Links: the connection string; InputBox: a name with a blank is refused, then a valid one
-                Answer(dialogs, "Form", Type(DatabaseTests.ConnectionString), Type("Lager 1"), Type("Lager"));
+                // Data Links: the connection string; InputBox: the name of the existing connection (any case) and a
+                // name with a blank are refused, then a valid one
+                Answer(dialogs, "Form", Type(DatabaseTests.ConnectionString), Type("filiale"), Type("Lager 1"), Type("Lager"));
                 Find<Button>(window, "btnAddConnection").PerformClick();
-                Assert.Equal(new[] { "Sonderzeichen und Leerschläge sind nicht erlaubt", "Datenstruktur erfolgreich ausgelesen." }, dialogs.Texts.Where(t => !t.StartsWith("Die Tabellenstruktur der Verbindung")));
+                Assert.Equal(new[] { "Dieser Verbindungsname wird bereits verwendet", "Sonderzeichen und Leerschläge sind nicht erlaubt", "Datenstruktur erfolgreich ausgelesen." }, dialogs.Texts.Where(t => !t.StartsWith("Die Tabellenstruktur der Verbindung")));
                 string xml = File.ReadAllText(Settings.TableXmlFile("Lager"));
                 Assert.Contains(table, xml);
                 Assert.Contains("bezeichnung", xml);
                 Assert.Equal(2, grid.Rows.Count);
 
-                // edit: the Data Links dialog shows the connection string, the InputBox the name
+                // edit: the Data Links dialog shows the connection string, the InputBox the name; a DSN that doesn't
+                // exist gives the panel's error when the table structure is loaded
                 var shown = new List<string>();
                 Answer(dialogs, "Form",
-                    form => { shown.Add(form.Controls.OfType<TextBox>().Single().Text); Type(DatabaseTests.ConnectionString)(form); },
+                    form => { shown.Add(form.Controls.OfType<TextBox>().Single().Text); Type(missing)(form); },
                     form => { shown.Add(form.Controls.OfType<TextBox>().Single().Text); Type("Lagerbestand")(form); });
                 ClickCell(grid, 1, "colBtnEdit");
                 Windows.Pump(() => shown.Count == 2 && grid.Rows[1].Cells["colName"].Value as string == "Lagerbestand");
                 Assert.Equal(new[] { DatabaseTests.ConnectionString, "Lager" }, shown);
+                ClickCell(grid, 1, "colImportDef");
+                Assert.Contains(dialogs.Texts, t => t.Contains("Fehler beim Laden der Tabellenstruktur."));
 
                 // delete the BüroPlus connection "Filiale"
                 ClickCell(grid, 0, "colDelete");
@@ -127,7 +132,7 @@ namespace Workflow.Tests
             var connection = Assert.Single(Settings.Connections);
             Assert.Equal("Lagerbestand", connection.Name);
             Assert.Equal(ConnectionType.OLEDB, connection.ConnectionType);
-            Assert.Equal(DatabaseTests.ConnectionString, connection.ConnectionString);
+            Assert.Equal(missing, connection.ConnectionString);
         }
 
         [Fact]
