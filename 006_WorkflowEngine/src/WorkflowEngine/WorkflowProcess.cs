@@ -370,9 +370,9 @@ namespace WorkflowEngineNS
 
                             bool success;
                             if (strFtpServer.StartsWithIgnoreCase("sftp"))
-                                success = webDownload.SFtpGetFiles(strFtpServer, strFtpFile, strFtpUser, strFtpPassword, strFtpDownloadFolder, trg.FTPDelete, true, true);
+                                success = webDownload.SFtpGetFiles(strFtpServer, strFtpFile, strFtpUser, strFtpPassword, strFtpDownloadFolder, trg.FTPDelete, trg.FtpUsePassive, trg.FtpUseBinary);
                             else
-                                success = webDownload.FtpGetFiles(strFtpServer, strFtpFile, strFtpUser, strFtpPassword, strFtpDownloadFolder, trg.FTPDelete, true, true);
+                                success = webDownload.FtpGetFiles(strFtpServer, strFtpFile, strFtpUser, strFtpPassword, strFtpDownloadFolder, trg.FTPDelete, trg.FtpUsePassive, trg.FtpUseBinary);
 
                             if (!success)
                             {
