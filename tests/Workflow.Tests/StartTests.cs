@@ -99,9 +99,9 @@ namespace Workflow.Tests
 
             using (var service = new Service())
             using (var dialogs = new Windows.Dialogs())
+            using (var monitor = new frmServiceMonitor())   // a failed test leaves no monitor that reconnects in later tests
             {
                 service.WaitFor("Workflows:");
-                var monitor = new frmServiceMonitor();
                 monitor.Show();
                 var flags = BindingFlags.Instance | BindingFlags.NonPublic;
                 var cards = (UCWorkflowInfoList)typeof(frmServiceMonitor).GetField("ucWorkflowInfoList", flags).GetValue(monitor);

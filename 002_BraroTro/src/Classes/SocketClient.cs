@@ -127,15 +127,12 @@ namespace BraroTro
 
             SocketAsyncEventArgs socketAsyncEventArgs = new SocketAsyncEventArgs();
             socketAsyncEventArgs.SetBuffer(receiveBuffer, 0, receiveBuffer.Length); 
+            // Socket operations completed asynchronously (the handler before the call: data may come before the call returns)
+            socketAsyncEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(ClientSocketAsyncEvent_Completed);
             if (!_clientSocket.ReceiveAsync(socketAsyncEventArgs))
             {
                 // Socket operation completed synchronously. Method won't be called again
                 ClientSocketAsyncEvent_Completed(this, socketAsyncEventArgs);
-            }
-            else
-            { // Socket operations completed asynchronously
-                socketAsyncEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(ClientSocketAsyncEvent_Completed);
- 
             }
         }
 

@@ -144,16 +144,13 @@ namespace BraroTro
         private void StartServerAsync()
         {
             SocketAsyncEventArgs socketAsyncEventArgs = new SocketAsyncEventArgs();
-            
+            // Wait for incoming connection (the handler before the call: the connection may come before the call returns)
+            socketAsyncEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(ServerSocketAsyncEvent_Completed);
+
             if (!_serverSocket.AcceptAsync(socketAsyncEventArgs))
             {
                 // Socket operation completed synchronously. Method won't be called again
                 ServerSocketAsyncEvent_Completed(this, socketAsyncEventArgs);
-            }
-            else
-            {
-                // Wait for incoming connection
-                socketAsyncEventArgs.Completed += new EventHandler<SocketAsyncEventArgs>(ServerSocketAsyncEvent_Completed);
             }
                 
         }
