@@ -261,9 +261,14 @@ namespace WorkflowEngineNS.Functions
 
         public static void CheckFunction(UniqueNameEnum UniqueName)
         {
-            if (!IsValidFunction(UniqueName.ToString()))
+            CheckFunction(UniqueName.ToString());
+        }
+
+        public static void CheckFunction(string UniqueName)
+        {
+            if (!IsValidFunction(UniqueName))
             {
-                throw new Exception("Diese Funktion ist mit der aktuellen Lizenz nicht verfügbar: " + UniqueName.ToString());
+                throw new Exception("Diese Funktion ist mit der aktuellen Lizenz nicht verfügbar: " + UniqueName);
             }
         }
 

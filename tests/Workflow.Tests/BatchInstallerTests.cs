@@ -10,7 +10,7 @@ namespace Workflow.Tests
         private static string Run(string arguments)
         {
             string exe = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "WorkflowBatchInstaller.exe");
-            bool mono = System.Type.GetType("Mono.Runtime") != null;
+            bool mono = BraroTro.Utility.IsMono;
             var info = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : string.Empty) + arguments)
             {
                 UseShellExecute = false,

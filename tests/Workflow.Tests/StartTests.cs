@@ -41,7 +41,7 @@ namespace Workflow.Tests
             public Service()
             {
                 string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WorkflowPlus.exe");
-                bool mono = Type.GetType("Mono.Runtime") != null;
+                bool mono = Utility.IsMono;
                 var info = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : string.Empty) + "service")
                 {
                     UseShellExecute = false,

@@ -84,10 +84,15 @@ namespace BraroTro
         private const string EasyKey = "smzKPYklF1e8/p3atu3Z5lPve27cP3vT";
         private const string EasyIv = "K+XhOy50gPI=";
 
+        /// <summary>
+        /// Das Programm läuft unter Mono (nicht unter dem .NET Framework von Windows)
+        /// </summary>
+        public static bool IsMono => Type.GetType("Mono.Runtime") != null;
+
         static Utility()
         {
             // Mono schreibt das Ereignisprotokoll nur mit MONO_EVENTLOG_TYPE; sonst wird es verworfen
-            if (Type.GetType("Mono.Runtime") != null && Environment.GetEnvironmentVariable("MONO_EVENTLOG_TYPE") == null)
+            if (IsMono && Environment.GetEnvironmentVariable("MONO_EVENTLOG_TYPE") == null)
             {
                 string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Workflow+", "EventLog");
                 Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + path);
@@ -443,11 +448,17 @@ namespace BraroTro
         {
             if (Value == null || Value is DBNull) return DateTime.MinValue;
             if (Value is DateTime d) return d;
-            string s = Value.ToString().Trim();
-            if (DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.None, out d)) return d;
-            if (DateTime.TryParse(s, CultureInfo.GetCultureInfo("de-DE"), DateTimeStyles.None, out d)) return d;
-            if (DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out d)) return d;
-            return DateTime.MinValue;
+            return TryGetDateTime(Value.ToString().Trim(), out d) ? d : DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// Datum aus einem Text: in der aktuellen Kultur, deutsch oder invariant geschrieben
+        /// </summary>
+        public static bool TryGetDateTime(string Text, out DateTime Value)
+        {
+            return DateTime.TryParse(Text, CultureInfo.CurrentCulture, DateTimeStyles.None, out Value)
+                || DateTime.TryParse(Text, CultureInfo.GetCultureInfo("de-DE"), DateTimeStyles.None, out Value)
+                || DateTime.TryParse(Text, CultureInfo.InvariantCulture, DateTimeStyles.None, out Value);
         }
 
         public static int GetInteger(object Value)

@@ -22,7 +22,7 @@ namespace WorkflowCommon
 			string arguments = $"\"{downloadFolder}\" \"{Settings.PluginFolder}\" \"{Settings.WorkingDirectory}\"";
 
 			ProcessStartInfo startInfo = new ProcessStartInfo(installer, arguments);
-			if (Type.GetType("Mono.Runtime") != null)
+			if (Utility.IsMono)
 			{
 				// unter Mono wird das Programm mit mono gestartet
 				startInfo = new ProcessStartInfo("mono", $"\"{installer}\" {arguments}");

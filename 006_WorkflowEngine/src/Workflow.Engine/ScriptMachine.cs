@@ -381,14 +381,6 @@ namespace WorkflowEngineNS
             return matches.Count == 0 ? -1 : matches[matches.Count - 1].Index;
         }
 
-        private static void CheckLicensed(string uniqueName)
-        {
-            if (!FunctionInfo.IsValidFunction(uniqueName))
-            {
-                throw new Exception("Diese Funktion ist mit der aktuellen Lizenz nicht verfügbar: " + uniqueName);
-            }
-        }
-
         private Flow ExecuteFor(List<ScriptLine> lines, int start, int end)
         {
             // For i = Start To End
@@ -466,7 +458,7 @@ namespace WorkflowEngineNS
                 case "exitloop":
                     return Flow.ExitLoop;
                 case "exitscript":
-                    CheckLicensed("ExitScript");
+                    FunctionInfo.CheckFunction("ExitScript");
                     return Flow.ExitScript;
             }
 
@@ -533,8 +525,8 @@ namespace WorkflowEngineNS
             string name = text.Substring(0, asPos).Trim();
             string typeName = text.Substring(asPos + 4).Trim();
             VarType type = Variable.GetVarType(typeName);
-            if (type == VarType.Dictionary) CheckLicensed("Dictionary");
-            if (type == VarType.DataTable) CheckLicensed("DataTable");
+            if (type == VarType.Dictionary) FunctionInfo.CheckFunction("Dictionary");
+            if (type == VarType.DataTable) FunctionInfo.CheckFunction("DataTable");
 
             if (global)
             {
@@ -662,7 +654,7 @@ namespace WorkflowEngineNS
                         Value = GetString(Value);
                         break;
                     case VarType.Integer:
-                        Value = Value is string s && s.Trim() == string.Empty ? 0 : Value == null ? 0 : (object)Convert.ToInt32(Math.Round(ToDecimal(Value), MidpointRounding.AwayFromZero));
+                        Value = Value is string s && s.Trim() == string.Empty ? 0 : GetInteger(Value);
                         break;
                     case VarType.Decimal:
                         Value = Value is string d && d.Trim() == string.Empty ? 0M : ToDecimal(Value);
@@ -671,9 +663,7 @@ namespace WorkflowEngineNS
                         if (Value is string t && t.Trim() != string.Empty)
                         {
                             DateTime date;
-                            if (!DateTime.TryParse(t, CultureInfo.CurrentCulture, DateTimeStyles.None, out date)
-                                && !DateTime.TryParse(t, CultureInfo.GetCultureInfo("de-DE"), DateTimeStyles.None, out date)
-                                && !DateTime.TryParse(t, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+                            if (!Utility.TryGetDateTime(t, out date))
                             {
                                 throw new FormatException();
                             }
@@ -793,13 +783,13 @@ namespace WorkflowEngineNS
             string lname = name.ToLower();
             if (lname == "executescript")
             {
-                CheckLicensed("ExecuteScript");
+                FunctionInfo.CheckFunction("ExecuteScript");
                 ExecuteSubScript(args);
                 return true;
             }
             if (lname == "gettablerange")
             {
-                CheckLicensed("GetTableRange");
+                FunctionInfo.CheckFunction("GetTableRange");
                 return GetTableRange(args);
             }
 

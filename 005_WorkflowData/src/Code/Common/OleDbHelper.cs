@@ -48,7 +48,7 @@ namespace WorkflowData
           {
             dtTables = dbConnection.GetSchema("Tables");
           }
-          catch (ArgumentNullException) when (Type.GetType("Mono.Runtime") != null)
+          catch (ArgumentNullException) when (Utility.IsMono)
           {
             // Mono's System.Data has no ODBC metadata (xmlStream): the tables from the information schema
             dtTables = new DataTable();

@@ -64,7 +64,7 @@ namespace WorkflowEngineNS.Functions.SerialFunctions
             Port.DtrEnable = dtrEnable;
             Port.Handshake = GetHandshake(handshake);
             //Mono implementiert DiscardNull und ReceivedBytesThreshold nicht (NotImplementedException)
-            bool mono = Type.GetType("Mono.Runtime") != null;
+            bool mono = Utility.IsMono;
             if (!mono || discardNull)
             {
                 Port.DiscardNull = discardNull;
