@@ -13,13 +13,10 @@ namespace Workflow.Tests
     /// </summary>
     public class BpApplicationTests : IDisposable
     {
-        private readonly string _mandPfad;
-
         public BpApplicationTests()
         {
             string folder = TestFiles.NewFolder();
             TestFiles.BueroPlus(folder);
-            _mandPfad = Path.Combine(folder, "BpNexT", "Muster", "Haupt");
             BPApplication.ReleaseBpApp();
         }
 
@@ -71,81 +68,6 @@ namespace Workflow.Tests
             BPDataset again = BPApplication.GetDataset("Adressen");
             Assert.True(again.SetFilter("Nr", "AdrNr", "10001"));
             Assert.Equal("Potsdam", again.GetValueString("Ort"));
-        }
-
-        [Fact]
-        public void GivesNextNumbersAfterExistingRecordsAndFindsArticleByBarcode()
-        {
-            Assert.Equal("10003", BPApplication.GetNextAddressNumber(string.Empty, "10001"));
-            Assert.Equal("A003", BPApplication.GetNextArticleNumber(string.Empty, "A001"));
-            Assert.Equal("A002", BPApplication.GetArtNrByBarcode(string.Empty, "4000000000024"));
-            Assert.Equal(string.Empty, BPApplication.GetArtNrByBarcode(string.Empty, "4000000000099"));
-        }
-
-        [Fact]
-        public void AddsVorgangWithTwoPositionsAndCopiesIt()
-        {
-            var bp = new BPApplication();
-            string belegNr = bp.VorgangAdd(string.Empty, "10001", 1, null);
-            Assert.Equal("100018", belegNr);
-            Assert.True(bp.VorgangPositionAdd(string.Empty, belegNr, "A001", 5));
-            Assert.True(bp.VorgangPositionAdd(string.Empty, belegNr, "A002", 2.5m));
-
-            string copy = bp.VorgangCopy(string.Empty, belegNr, string.Empty, 2, false);
-            Assert.Equal("100019", copy);
-
-            BPDataset vorgang = BPApplication.GetDataset("Vorgang");
-            Assert.True(vorgang.SetFilter("BelegNr", "BelegNr", copy));
-            Assert.Equal("10001", vorgang.GetValueString("AdrNr"));
-            Assert.Equal(2, vorgang.GetValueInteger("Art"));
-
-            BPDataset positions = BPApplication.GetDataset("VorgangPosition");
-            positions.SetRangeFilter("Nr", "BelegNr", copy);
-            Assert.Equal(2, positions.RecordCount);
-            Assert.Equal("A001", positions.GetValueString("ArtNr"));
-            Assert.Equal(5, positions.GetValueFloat("Mge"));
-            positions.FetchNext();
-            Assert.Equal("A002", positions.GetValueString("ArtNr"));
-            Assert.Equal(2.5, positions.GetValueFloat("Mge"));
-        }
-
-        [Fact]
-        public void CopiesAddressAndRecordToAnotherConnection()
-        {
-            var bp = new BPApplication();
-            Assert.Equal("50000", bp.AddressCopy(string.Empty, "10001", "Filiale", false));
-
-            BPDataset address = BPApplication.GetDataset("Filiale:Adressen");
-            Assert.True(address.SetFilter("Nr", "AdrNr", "50000"));
-            Assert.Equal("Müller GmbH", address.GetValueString("Na1"));
-            BPDataset anschriften = BPApplication.GetDataset("Filiale:Anschriften");
-            anschriften.SetRangeFilter("AdrNrAnsNr", "AdrNr", "50000");
-            Assert.Equal(2, anschriften.RecordCount);
-            Assert.Equal("Anna Müller", BPApplication.GetDataset("Filiale:Ansprechpartner").GetValueString("Na"));
-
-            int id = bp.DatasetRecordCopy(string.Empty, "Artikel", 2, "Filiale", null, null, false, string.Empty, string.Empty, null, string.Empty, null);
-            BPDataset article = BPApplication.GetDataset("Filiale:Artikel");
-            Assert.True(article.SetPositionById(id));
-            Assert.Equal("A002", article.GetValueString("ArtNr"));
-        }
-
-        [Fact]
-        public void LogsMessagesAndMovesAndCopiesToArchive()
-        {
-            var bp = new BPApplication();
-            Assert.True(bp.ProtokollEintrag(string.Empty, "Import fertig", "Workflow", 2, false));
-            bp.BenutzerNachricht(string.Empty, "Bitte Preise prüfen", "Einkauf", 0, true, false);
-            string log = File.ReadAllText(Path.Combine(_mandPfad, "Protokoll.txt"));
-            Assert.Contains("Import fertig", log);
-            Assert.Contains("Bitte Preise prüfen", log);
-
-            string error;
-            Assert.True(bp.MoveFromToArchiv(string.Empty, "Adressen", "Nr", "AdrNr", "10002", out error));
-            Assert.False(BPApplication.GetDataset("Adressen").SetFilter("Nr", "AdrNr", "10002"));
-            Assert.True(bp.CopyFromToArchiv(string.Empty, "Artikel", "Nr", "ArtNr", "A001", out error));
-            Assert.True(BPApplication.GetDataset("Artikel").SetFilter("Nr", "ArtNr", "A001"));
-            Assert.Contains("\"10002\"", File.ReadAllText(Path.Combine(_mandPfad, "Archiv", "Adressen.xml")));
-            Assert.Contains("\"A001\"", File.ReadAllText(Path.Combine(_mandPfad, "Archiv", "Artikel.xml")));
         }
 
         [Fact]

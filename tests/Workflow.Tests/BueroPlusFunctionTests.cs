@@ -67,15 +67,19 @@ FileWriteText(""{Out("out.txt")}"", anzahl + ""|"" + namen + ""|"" + DataTableGe
             BPDataset copy = BPApplication.GetDataset("Filiale:Adressen");
             Assert.True(copy.SetFilter("Nr", "AdrNr", "50000"));
             Assert.Equal("Müller GmbH", copy.GetValueString("Na1"));
+            BPDataset anschriften = BPApplication.GetDataset("Filiale:Anschriften");
+            anschriften.SetRangeFilter("AdrNrAnsNr", "AdrNr", "50000");
+            Assert.Equal(2, anschriften.RecordCount);
+            Assert.Equal("Anna Müller", BPApplication.GetDataset("Filiale:Ansprechpartner").GetValueString("Na"));
             Assert.Equal("A002", BPApplication.GetDataset("Filiale:Artikel").GetValueString("ArtNr"));
         }
 
         [Fact]
         public void NumbersLookupsAndLoginAreAnswered()
         {
-            string script = $@"FileWriteText(""{Out("out.txt")}"", GetNextAddressNumber("""", ""10001"") + ""|"" + GetNextArticleNumber(""Filiale"", ""A001"") + ""|"" + GetArtNrByBarcode(""4000000000024"") + ""|"" + DateTimeFormat(GetArbeitsdatum(), ""yyyy-MM-dd"") + ""|"" + GetBueroPlusLoginInfo(""Mandant"", ""Filiale"") + ""|"" + GetBueroPlusMandant() + ""|"" + GetBueroPlusUser())";
+            string script = $@"FileWriteText(""{Out("out.txt")}"", GetNextAddressNumber("""", ""10001"") + ""|"" + GetNextArticleNumber(""Filiale"", ""A001"") + ""|"" + GetArtNrByBarcode(""4000000000024"") + ""|"" + GetArtNrByBarcode(""4000000000099"") + ""|"" + DateTimeFormat(GetArbeitsdatum(), ""yyyy-MM-dd"") + ""|"" + GetBueroPlusLoginInfo(""Mandant"", ""Filiale"") + ""|"" + GetBueroPlusMandant() + ""|"" + GetBueroPlusUser())";
 
-            Assert.Equal($"10003|A001|A002|{DateTime.Now:yyyy-MM-dd}|Filiale|Haupt|Admin", RunScript(script));
+            Assert.Equal($"10003|A001|A002||{DateTime.Now:yyyy-MM-dd}|Filiale|Haupt|Admin", RunScript(script));
         }
 
         [Fact]

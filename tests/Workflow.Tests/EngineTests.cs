@@ -163,39 +163,5 @@ EndIf";
 
             Assert.Equal("10Yz", File.ReadAllText(Path.Combine(Folder, "globals.txt")));
         }
-
-        [Fact]
-        public void EngineLoadsWorkflowsReachesBueroPlusAndStopsWithoutLicence()
-        {
-            Folder = TestFiles.NewFolder();
-            TestFiles.BueroPlus(Folder);
-            FunctionInfo.LicenseDate = DateTime.MinValue;
-            DateTime start = DateTime.Now.AddSeconds(-1);
-            SaveWorkflow(new Trigger { Title = "Sofort", TriggerType = DataTypeEnum.Time }, new Worker { Script = $"FileWriteText(\"{Out("ran.txt")}\", \"x\")" });
-            SaveWorkflow(new Trigger { Title = "Später", TriggerType = DataTypeEnum.Time, NextExecution = DateTime.Now.AddDays(1) }, new Worker { Script = "Sleep(1)" });
-
-            var engine = new WorkflowEngine();
-            WorkflowInfoList info = null;
-            var stopped = new System.Threading.ManualResetEvent(false);
-            var messages = new System.Collections.Concurrent.ConcurrentQueue<string>();
-            engine.DebugEvent += (s, e) => messages.Enqueue(e.Message);
-            engine.WorkflowInfoEvent += list => info = info ?? list;
-            engine.ServiceStop += (s, e) => stopped.Set();
-            try
-            {
-                engine.Start();
-
-                Assert.Equal(2, info.Count);
-                Assert.Contains(info, w => w.TriggerList.Single().TriggerName == "Später");
-                Assert.Contains("Com Activ Initialisiert", messages);
-                Assert.True(stopped.WaitOne(30000));
-            }
-            finally
-            {
-                engine.Stop();
-            }
-            Assert.NotEmpty(BraroTro.Utility.GetEventLogEntries(DateTime.Now, "Lizenzkey ungültig oder abgelaufen. Es werden keine Aktionen mehr ausgeführt", start));
-            Assert.False(File.Exists(Path.Combine(Folder, "ran.txt")));
-        }
     }
 }

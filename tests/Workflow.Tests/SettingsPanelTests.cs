@@ -86,7 +86,7 @@ namespace Workflow.Tests
             const string missing = "Provider=MSDASQL;Data Source=Fehlt";
             Windows.Configure();
             string table = "artikel_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (var db = new OleDbDataClass(new ConnectionSetting { Name = "PG", ConnectionType = ConnectionType.OLEDB, ConnectionString = DatabaseTests.ConnectionString }, table))
+            using (var db = new OleDbDataClass(new ConnectionSetting { Name = "PG", ConnectionType = ConnectionType.OLEDB, ConnectionString = SqlTests.ConnectionString }, table))
             {
                 db.ExecuteNoneQuery($"CREATE TABLE {table} (artnr integer primary key, bezeichnung varchar(50))");
             }
@@ -98,7 +98,7 @@ namespace Workflow.Tests
 
                 // Data Links: the connection string; InputBox: the name of the existing connection (any case) and a
                 // name with a blank are refused, then a valid one
-                Answer(dialogs, "Form", Type(DatabaseTests.ConnectionString), Type("filiale"), Type("Lager 1"), Type("Lager"));
+                Answer(dialogs, "Form", Type(SqlTests.ConnectionString), Type("filiale"), Type("Lager 1"), Type("Lager"));
                 Find<Button>(window, "btnAddConnection").PerformClick();
                 Assert.Equal(new[] { "Dieser Verbindungsname wird bereits verwendet", "Sonderzeichen und Leerschläge sind nicht erlaubt", "Datenstruktur erfolgreich ausgelesen." }, dialogs.Texts.Where(t => !t.StartsWith("Die Tabellenstruktur der Verbindung")));
                 string xml = File.ReadAllText(Settings.TableXmlFile("Lager"));
@@ -114,7 +114,7 @@ namespace Workflow.Tests
                     form => { shown.Add(form.Controls.OfType<TextBox>().Single().Text); Type("Lagerbestand")(form); });
                 ClickCell(grid, 1, "colBtnEdit");
                 Windows.Pump(() => shown.Count == 2 && grid.Rows[1].Cells["colName"].Value as string == "Lagerbestand");
-                Assert.Equal(new[] { DatabaseTests.ConnectionString, "Lager" }, shown);
+                Assert.Equal(new[] { SqlTests.ConnectionString, "Lager" }, shown);
                 ClickCell(grid, 1, "colImportDef");
                 Assert.Contains(dialogs.Texts, t => t.Contains("Fehler beim Laden der Tabellenstruktur."));
 

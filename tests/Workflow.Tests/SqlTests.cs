@@ -14,6 +14,8 @@ namespace Workflow.Tests
     /// </summary>
     public class SqlTests
     {
+        public const string ConnectionString = "Provider=MSDASQL;Data Source=WorkflowTest";
+
         private static string Table;
 
         private static void BehindLicenceGateWithConnection()
@@ -21,7 +23,7 @@ namespace Workflow.Tests
             EngineTests.BehindLicenceGate();
             Settings.Connections = new List<ConnectionSetting>
             {
-                new ConnectionSetting { Name = "PG", ConnectionType = ConnectionType.OLEDB, ConnectionString = DatabaseTests.ConnectionString }
+                new ConnectionSetting { Name = "PG", ConnectionType = ConnectionType.OLEDB, ConnectionString = ConnectionString }
             };
             Table = "sql_" + Guid.NewGuid().ToString("N").Substring(0, 8);
         }

@@ -73,7 +73,8 @@ namespace Workflow.Tests
         {
             ConfigureService();
             DateTime start = DateTime.Now.AddSeconds(-1);
-            string due = EngineTests.SaveWorkflow(new Trigger { TriggerType = DataTypeEnum.Time }, new Worker { Script = "Sleep(1)" });
+            string ran = Path.Combine(EngineTests.Folder, "ran.txt");
+            string due = EngineTests.SaveWorkflow(new Trigger { TriggerType = DataTypeEnum.Time }, new Worker { Script = $"FileWriteText(\"{ran.Replace("\\", "\\\\")}\", \"x\")" });
             string later = EngineTests.SaveWorkflow(new Trigger { TriggerType = DataTypeEnum.Time, NextExecution = DateTime.Now.AddDays(1) }, new Worker { Script = "Sleep(1)" });
 
             using (var service = new Service())
@@ -86,6 +87,7 @@ namespace Workflow.Tests
                 Assert.True(service.Process.WaitForExit(10000));
             }
             Assert.NotEmpty(Utility.GetEventLogEntries(DateTime.Now, "Lizenzkey ungültig oder abgelaufen", start));
+            Assert.False(File.Exists(ran));
         }
 
         [Fact]
