@@ -33,8 +33,6 @@ namespace BpApplication
         private static Semaphore _printSemaphor = new Semaphore(WorkflowData.Settings.MaxPrintComObjects, WorkflowData.Settings.MaxPrintComObjects);
         private static object _getAppSemaphor = new object();
 
-        private static Exception _printException = null;
-
         /// <summary>
         /// Globaler Speicher der Kundennummer.
         /// Damit wird lange Wartezeit beim einloggen verhindert.
@@ -138,6 +136,7 @@ namespace BpApplication
                     {
                         Utility.LogError(ex, string.Format("Fehler in GetBpApp(): {0}\r\nCom Verbindung wird neue aufgebaut.", ConnectionName));
                         CloseBpApp(ConnectionName, 5);
+                        _bpApps.Remove(ConnectionName);
                     }
                 }
             }
@@ -369,14 +368,21 @@ namespace BpApplication
 
         private static void CheckBpAppThread(object bpAppObj)
         {
-            var bpApp = (BpNT.Application)bpAppObj;
+            try
+            {
+                var bpApp = (BpNT.Application)bpAppObj;
 
-            bpApp.GetVersionEx();
-            object kundennr = string.Empty;
-            object kundenname = string.Empty;
-            object kundenPLZ = string.Empty;
+                bpApp.GetVersionEx();
+                object kundennr = string.Empty;
+                object kundenname = string.Empty;
+                object kundenPLZ = string.Empty;
 
-            bpApp.GetKundendaten(ref kundennr, ref kundenname, ref kundenPLZ);
+                bpApp.GetKundendaten(ref kundennr, ref kundenname, ref kundenPLZ);
+            }
+            catch (Exception ex)
+            {
+                Utility.LogError(ex, "Fehler in CheckBpAppThread");
+            }
         }
 
         private static void BPApplication_OnMeldFenster(string Text, object Buttons, out int BtnResult)
@@ -582,6 +588,10 @@ namespace BpApplication
                 {
                     druckLayout.doPrintDirect(dataSet, true);
                 }
+                else if (PrintOutput == PrintOutputEnum.PREVIEW)
+                {
+                    druckLayout.doPreview(dataSet);
+                }
                 else
                 {
                     druckLayout.doFaxDirect(dataSet, true);
@@ -763,10 +773,9 @@ namespace BpApplication
             if (TimeoutSec < 30)
                 TimeoutSec = 30;
 
-            _printException = null;
-
             Thread printingThread = new Thread(new ParameterizedThreadStart(PrintDirectThread));
-            printingThread.Start(new object[] { dataset, druckLayout, PrintOutput });
+            var printArgs = new object[] { dataset, druckLayout, PrintOutput, null };
+            printingThread.Start(printArgs);
             printingThread.Join(TimeoutSec * 1000);
             if (printingThread.ThreadState == System.Threading.ThreadState.Running)
             {
@@ -776,7 +785,7 @@ namespace BpApplication
             }
 
 
-            if (_printException != null)
+            if (printArgs[3] != null)
                 return false;
 
             return true;
@@ -808,7 +817,7 @@ namespace BpApplication
             catch (System.Exception ex)
             {
                 Utility.LogError(ex, "Fehler beim Drucken", Utility.EventIdEnum.ErrorExceptionThrown);
-                _printException = ex; //exception um diese weiter zugeben
+                ((object[])Data)[3] = ex; //exception um diese weiter zugeben
             }
         }
 
@@ -1332,7 +1341,7 @@ namespace BpApplication
                 if (TargetField1 != string.Empty && TargetField2 != string.Empty && TargetValue1 != null && TargetValue2 != null)
                 {
                     ds1.SetFilter(TargetIndex, TargetField1, TargetValue1, TargetField2, TargetValue2);
-                    EOF = (ds1.EOF || (ds1.GetValueString(TargetField1) != TargetValue1.ToString() && ds1.GetValueString(TargetField2) != TargetValue2.ToString()));
+                    EOF = (ds1.EOF || (ds1.GetValueString(TargetField1) != TargetValue1.ToString() || ds1.GetValueString(TargetField2) != TargetValue2.ToString()));
                 }
                 else
                 {
@@ -1874,14 +1883,14 @@ namespace BpApplication
             {
                 if (Einheit.Length > 0)
                 {
-                    if ((ds.Fields["Mge"].AsFloat == (float)Menge) && (ds.Fields["ArtNr"].AsString == ArtikelNr) && (ds.Fields["Einh"].AsString == Einheit))
+                    if ((ds.Fields["Mge"].AsFloat == (double)Menge) && (ds.Fields["ArtNr"].AsString == ArtikelNr) && (ds.Fields["Einh"].AsString == Einheit))
                     {
                         return true;
                     }
                 }
                 else
                 {
-                    if ((ds.Fields["Mge"].AsFloat == (float)Menge) && (ds.Fields["ArtNr"].AsString == ArtikelNr))
+                    if ((ds.Fields["Mge"].AsFloat == (double)Menge) && (ds.Fields["ArtNr"].AsString == ArtikelNr))
                     {
                         return true;
                     }
