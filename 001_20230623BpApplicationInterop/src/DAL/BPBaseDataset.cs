@@ -610,12 +610,12 @@ namespace BpApplication
                     break;
                 case "Float":
                     value1 = Value1.ToString() == string.Empty ? 0.0 : Convert.ToDouble(Value1);
-                    value2 = Value2.ToString() == string.Empty ? 0.0 : Convert.ToDouble(Value2);
+                    value2 = Value2.ToString() == string.Empty ? double.MaxValue : Convert.ToDouble(Value2);
                     break;
                 case "Integer":
                 case "AutoInc":
                     value1 = Value1.ToString() == string.Empty ? 0L : Convert.ToInt64(Value1);
-                    value2 = Value2.ToString() == string.Empty ? 0L : Convert.ToInt64(Value2);
+                    value2 = Value2.ToString() == string.Empty ? (long)int.MaxValue : Convert.ToInt64(Value2);
                     break;
                 case "Boolean":
                     if (Value1.GetType() == typeof(bool))
