@@ -765,6 +765,7 @@ namespace BpApplication
                 {
                     imageFileStream.CopyTo(imageStream);
                 }
+                imageStream.Position = 0;
                 blobImage = Image.FromStream(imageStream);
             }
             if (blobImage == null)

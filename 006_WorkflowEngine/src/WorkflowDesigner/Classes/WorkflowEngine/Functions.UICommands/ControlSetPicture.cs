@@ -64,6 +64,7 @@ namespace WorkflowEngineNS.Functions.UICommands
 					{
 						fs.CopyTo(m);
 					}
+					m.Position = 0;
 
 					img = Image.FromStream(m);
 					img.Tag = Parameter[1].ToString();
