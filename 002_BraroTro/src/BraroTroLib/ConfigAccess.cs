@@ -112,7 +112,20 @@ namespace BraroTro
                 }
                 else
                 {
-                    assemblyBinding = runtimeNode.FirstChild;
+                    assemblyBinding = null;
+                    foreach (XmlNode child in runtimeNode.ChildNodes)
+                    {
+                        if (child.LocalName == "assemblyBinding")
+                        {
+                            assemblyBinding = child;
+                            break;
+                        }
+                    }
+                    if (assemblyBinding == null)
+                    {
+                        assemblyBinding = _xmlDocument.CreateElement("assemblyBinding", "urn:schemas-microsoft-com:asm.v1");
+                        runtimeNode.AppendChild(assemblyBinding);
+                    }
                 }
 
                 bool found = false;
@@ -209,9 +222,9 @@ namespace BraroTro
             {
                 throw new Exception("Fehler in web.config: Identity node in system.web nicht vorhanden.");
             }
-            xmlNode.Attributes["impersonate"].Value = "true";
-            xmlNode.Attributes["userName"].Value = Username;
-            xmlNode.Attributes["password"].Value = Password;
+            ((XmlElement)xmlNode).SetAttribute("impersonate", "true");
+            ((XmlElement)xmlNode).SetAttribute("userName", Username);
+            ((XmlElement)xmlNode).SetAttribute("password", Password);
         }
 
         public void GetWebConfigIdentityImpersonate(out string Username, out string Password)
