@@ -420,7 +420,10 @@ namespace BraroTro
 				if (text.Length > 19)
 				{
 					if (text[19] != '.') return false;
-					if (!text.Substring(20).IsInteger()) return false;
+					string fraction = text.Substring(20);
+					int offsetPos = fraction.IndexOfAny(new[] { '+', '-', 'Z' });
+					if (offsetPos >= 0) fraction = fraction.Substring(0, offsetPos);
+					if (!fraction.IsInteger()) return false;
 					text = text.Substring(0, 19);
 				}
 
@@ -1388,6 +1391,9 @@ namespace BraroTro
 
 			if (CompareTo != null)
 				b2 = CompareTo;
+
+			if (b1 == null || b2 == null)
+				return b1 == b2;
 
 			var base64_1 = Convert.ToBase64String(b1);
 			var base64_2 = Convert.ToBase64String(b2);
