@@ -35,7 +35,8 @@ namespace BraroTro
 
             if (_downloadType == "ftp")
             {
-                FtpDownloadFile(URL, Filename, User, Password);
+                if (!FtpDownloadFile(URL, Filename, User, Password))
+                    throw new WebException($"Error Downloading File: URL={URL}, Target={Filename}");
                 return;
             }
 
@@ -106,7 +107,7 @@ namespace BraroTro
                     request.Timeout = Timeout * 1000;
                 }
 
-                ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls11 | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls12;
+                ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls11 | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls12;
 
                 if (securityProtocolType != SecurityProtocolTypeX.None)
                     ServicePointManager.SecurityProtocol = (System.Net.SecurityProtocolType)securityProtocolType;
@@ -252,7 +253,7 @@ namespace BraroTro
 
         private static void InitServicePointManager()
         {
-            ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls11 | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls12;
+            ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls11 | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls12;
 
             if (ServicePointManager.ServerCertificateValidationCallback == null)
                 ServicePointManager.ServerCertificateValidationCallback += delegate (Object ftpsender, X509Certificate cert, X509Chain chain, SslPolicyErrors erros) { return (erros == SslPolicyErrors.None); };
@@ -323,7 +324,7 @@ namespace BraroTro
                         if (args.Cancel)
                         {
                             request.Abort();
-                            break;
+                            return false;
                         }
                     }
                 }
@@ -438,7 +439,7 @@ namespace BraroTro
                 string[] entries = doxString.Split(new string[] { "\r\n", "\n", "\n\r", "\r" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string entry in entries)
                 {
-                    if (entry.IndexOf(Filename) >= 0)
+                    if (entry == Filename || entry.EndsWith(" " + Filename))
                         return true;
                 }
 
@@ -780,7 +781,7 @@ namespace BraroTro
                 if (Timeout > 0)
                     connectionInfo.Timeout = new TimeSpan(0, 0, Timeout);
 
-                ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Ssl3 | System.Net.SecurityProtocolType.Tls | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls11 | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls12;
+                ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls11 | (System.Net.SecurityProtocolType)SecurityProtocolTypeX.Tls12;
 
                 using (SftpClient sftpClient = new SftpClient(connectionInfo))
                 {
