@@ -272,7 +272,7 @@ namespace WorkflowCommon.SettingsForm
 
         private void devicesDataGridView_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == colEdit.Index)
+            if (e.ColumnIndex == colEdit.Index && e.RowIndex >= 0)
             {
                 frmMobileDevice deviceConfigurationFormula = new frmMobileDevice(_deviceList[e.RowIndex]);
                 deviceConfigurationFormula.StartPosition = FormStartPosition.CenterParent;
