@@ -110,9 +110,10 @@ namespace WorkflowCommon.Controls
         internal void SetProgressInfo(ProgressMessageData data)
         {
             string duration = string.Empty;
-            if (_startTime != data.StartTime)
+            if (_startTime != data.StartTime || _actTrigger != data.TriggerName)
             {
                 _startTime = data.StartTime;
+                _actTrigger = data.TriggerName;
                 SetTriggerWorkerInfo();
             }
 
