@@ -52,6 +52,7 @@ public partial class frmSettings2 : Form
     public bool PerformRestart { get; set; }
 
     private string ServiceNameInstance { get; set; }
+    private string _importBackupFile;
     public string HelpFile { get; set; }
 
     public frmSettings2()
@@ -233,6 +234,12 @@ public partial class frmSettings2 : Form
         if (openFileDialog1.ShowDialog() != DialogResult.OK)
         {
             return;
+        }
+
+        if (_importBackupFile == null)
+        {
+            _importBackupFile = Path.GetTempFileName();
+            SaveSettings(_importBackupFile);
         }
 
         LoadSettings(openFileDialog1.FileName, _settingsMode);
@@ -603,6 +610,12 @@ public partial class frmSettings2 : Form
     {
         if (SaveSettings())
         {
+            if (_importBackupFile != null)
+            {
+                File.Delete(_importBackupFile);
+                _importBackupFile = null;
+            }
+
             DialogResult = DialogResult.OK;
             Close();
         }
@@ -610,6 +623,13 @@ public partial class frmSettings2 : Form
 
     private void btnCancel_Click(object sender, EventArgs e)
     {
+        if (_importBackupFile != null)
+        {
+            LoadSettings(_importBackupFile, _settingsMode);
+            File.Delete(_importBackupFile);
+            _importBackupFile = null;
+        }
+
         DialogResult = DialogResult.Cancel;
         Close();
     }
