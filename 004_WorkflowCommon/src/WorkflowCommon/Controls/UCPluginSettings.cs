@@ -331,7 +331,7 @@ namespace WorkflowCommon.Controls
 
 		private void dataGridViewPlugins_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
 		{
-			if (e.ColumnIndex == colVersion.Index && _plugins[e.RowIndex].HasUpdate)
+			if (e.RowIndex >= 0 && e.ColumnIndex == colVersion.Index && _plugins[e.RowIndex].HasUpdate)
 			{
 				e.CellStyle.BackColor = Color.Red;
 			}

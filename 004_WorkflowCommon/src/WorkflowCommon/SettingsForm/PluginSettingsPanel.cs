@@ -257,6 +257,7 @@ namespace WorkflowCommon.SettingsForm
                         if (Utility.AskUserSayYes("Um das Plugin zu entfernen muss das Programm neu gestartet werden.\r\n\r\nMöchten Sie Workflow+ jetzt neu starten?", "Plugin entfernen"))
                         {
                             PerformRestart = true;
+                            Restart((this));
                             //Installieren erfolgt beim Programmstart
                         }
                     }
@@ -280,7 +281,7 @@ namespace WorkflowCommon.SettingsForm
 
         private void dataGridViewPlugins_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (e.ColumnIndex == colVersion.Index)
+            if (e.RowIndex >= 0 && e.ColumnIndex == colVersion.Index)
             {
                 if (_plugins[e.RowIndex].HasUpdate)
                     e.CellStyle.BackColor = Color.Red;
