@@ -282,7 +282,7 @@ namespace WorkflowCommon
 			// txtBPPasswort
 			// 
 			this.txtBPPasswort.Location = new System.Drawing.Point(306, 37);
-			this.txtBPPasswort.Multiline = true;
+			this.txtBPPasswort.Multiline = false;
 			this.txtBPPasswort.Name = "txtBPPasswort";
 			this.txtBPPasswort.PasswordChar = '*';
 			this.txtBPPasswort.Size = new System.Drawing.Size(129, 20);
