@@ -234,6 +234,11 @@ namespace WorkflowCommon
 				}
 
 
+				if(cmbMobileFormsDebugging.SelectedIndex > 0 && !message.Contains(cmbMobileFormsDebugging.Text))
+				{
+					return;
+				}
+
 				lock(_messageBuffer)
 				{
 					string displayMessage = string.Format("{0:dd.MM.yyyy HH:mm:ss} >{1}\r\n", DateTime.Now, message);
@@ -295,14 +300,6 @@ namespace WorkflowCommon
 				{
 					txtInfo.Select(0, txtInfo.GetFirstCharIndexFromLine(100));
 					txtInfo.SelectedText = string.Empty;
-				}
-
-				if(cmbMobileFormsDebugging.SelectedIndex > 0)
-				{
-					if(!Message.Contains(cmbMobileFormsDebugging.Text))
-					{
-						return;
-					}
 				}
 
 				txtInfo.AppendText(Message);
@@ -474,7 +471,10 @@ namespace WorkflowCommon
 
 			if(command == "break")
 			{
-				_messageClient.SendCommonData("WorkflowCommand", "break;" + control.WorkflowName);
+				if(_messageClient != null)
+				{
+					_messageClient.SendCommonData("WorkflowCommand", "break;" + control.WorkflowName);
+				}
 			}
 			else if(command == "settings")
 			{
