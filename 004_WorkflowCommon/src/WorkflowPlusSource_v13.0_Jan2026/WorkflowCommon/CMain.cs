@@ -95,7 +95,7 @@ namespace WorkflowCommon
             WorkflowData.Settings.WorkformHideToolbar = ReadRegistryString("WorkformHideToolbar").GetInteger(320);
             WorkflowData.Settings.WorkformMenuSmallButtons = ReadRegistryString("WorkformMenuSmallButtons").GetInteger(320);
             var hlp = ReadRegistryString("UpdateCheckDate");
-            if (hlp == string.Empty && !hlp.IsDate("dd.MM.yyyy HH:mm:ss"))
+            if (hlp == string.Empty || !hlp.IsDate("dd.MM.yyyy HH:mm:ss"))
             {
                 WorkflowData.Settings.UpdateCheckDate = DateTime.MinValue;
             }
