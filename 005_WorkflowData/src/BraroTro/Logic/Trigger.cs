@@ -462,13 +462,18 @@ namespace WorkflowData
             //Bei Minutenweiser Ausführung nur im Zeitraum starten
             if (IntervalUnit != IntervalUnitEnum.Days && TimeStart != string.Empty && TimeEnd != string.Empty)
             {
-                //wenn Zeit z.B. 21:00-06:00 dann wird das Enddatum auf den nächsten Tag gesetzt
+                //wenn Zeit z.B. 21:00-06:00 dann wird das Enddatum auf den nächsten Tag bzw. das Startdatum auf den Vortag gesetzt
                 DateTime dayDate = nextTime.Date;
                 dateTimeStart = dayDate.AddHours(dateTimeStart.Hour).AddMinutes(dateTimeStart.Minute);
                 dateTimeEnd = dayDate.AddHours(dateTimeEnd.Hour).AddMinutes(dateTimeEnd.Minute);
 
                 if (dateTimeStart > dateTimeEnd)
-                    dateTimeEnd = dateTimeEnd.AddDays(1);
+                {
+                    if (nextTime <= dateTimeEnd)
+                        dateTimeStart = dateTimeStart.AddDays(-1);
+                    else
+                        dateTimeEnd = dateTimeEnd.AddDays(1);
+                }
 
                 //wenn Zeit in Vergangenheit ist dann frühesten Startzeitpunkt berechnen
                 if (nextTime < dateTimeStart)
