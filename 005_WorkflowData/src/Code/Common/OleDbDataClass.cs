@@ -616,7 +616,7 @@ namespace WorkflowData
       }
       else
       {
-        return (int)obj;
+        return Convert.ToInt32(obj);
       }
     }
 
@@ -752,6 +752,7 @@ namespace WorkflowData
             case "double":
               newRow[dc] = (double)0; break;
             case "byte[]":
+              newRow[dc] = new byte[0]; break;
             case "byte":
               newRow[dc] = 0; break;
             case "boolean":
