@@ -188,18 +188,20 @@ namespace WorkflowData
             if (SaveOK)
             {
                 SaveOK = false;
+                var originalMoved = false;
                 for (int c = 0; c < 5; c++)
                 {
                     try
                     {
-                        if (System.IO.File.Exists(workingFile)) System.IO.File.Delete(workingFile);
-                        if (System.IO.File.Exists(Filename))
+                        if (!originalMoved && System.IO.File.Exists(workingFile)) System.IO.File.Delete(workingFile);
+                        if (!originalMoved && System.IO.File.Exists(Filename))
                         {
                             System.IO.File.Move(Filename, workingFile);
+                            originalMoved = true;
                             if (!System.IO.File.Exists(workingFile)) throw new Exception("Workflow konnte nicht fehlerfrei gespeichert werden: Kopie der Originaldatei nicht möglich");
                         }
 
-                        System.IO.File.Copy(lastSafeFile, Filename);
+                        System.IO.File.Copy(lastSafeFile, Filename, originalMoved);
                         if (!System.IO.File.Exists(Filename)) throw new Exception("Workflow konnte nicht fehlerfrei gespeichert werden: Temporärdatei konnten nicht kopiert werden.");
                         System.IO.File.Delete(lastSafeFile);
                         if (System.IO.File.Exists(workingFile))
