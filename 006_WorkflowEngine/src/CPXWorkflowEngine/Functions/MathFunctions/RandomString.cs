@@ -71,6 +71,10 @@ namespace WorkflowEngineNS.Functions.MathFunctions
                 specialCharacterList.AddRange(specialCharacter.ToCharArray());
             }
 
+            letterList.RemoveAll(c => excludeCharacter.Contains(c));
+            digitList.RemoveAll(c => excludeCharacter.Contains(c));
+            specialCharacterList.RemoveAll(c => excludeCharacter.Contains(c));
+
             List<char> allCharacters = new List<char>(letterList.Count + digitList.Count + specialCharacterList.Count);
             allCharacters.AddRange(letterList);
             allCharacters.AddRange(digitList);
@@ -82,9 +86,9 @@ namespace WorkflowEngineNS.Functions.MathFunctions
             StringBuilder result = new StringBuilder(lenght);
 
             bool firtsLetter = true;
-            bool checkDigit = upperCase | lowerCase && lenght > 3;
-            bool checkUpperLowerCase = digits && lenght > 3;
-            bool checkSpecialCharacter = specialCharacter.Length > 0 && lenght > 3;
+            bool checkDigit = letterList.Count > 0 && lenght > 3;
+            bool checkUpperLowerCase = digitList.Count > 0 && lenght > 3;
+            bool checkSpecialCharacter = specialCharacterList.Count > 0 && lenght > 3;
 
             for (int index = 0; index < lenght; index++)
             {
