@@ -40,6 +40,10 @@ namespace WorkflowEngineNS.Functions.DateTimeFunctions
 
             DateTime result = GetDateTime(Parameter[0]);
 
+            DayOfWeek day = CultureInfo.CurrentCulture.Calendar.GetDayOfWeek(result);
+            if (day >= DayOfWeek.Monday && day <= DayOfWeek.Wednesday)
+                result = result.AddDays(3);
+
             return CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(result, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
         }
     }
