@@ -366,7 +366,7 @@ namespace WorkflowEngineNS
             catch (Exception ex)
             {
                 Utility.LogError(ex, "Error in MainJob", EventIdEnum.MainError30000);
-                throw new Exception("Error in MainJob", ex);
+                SendException("Error in MainJob", -1, ex, EventIdEnum.MainError30000);
             }
         }
 
