@@ -24,7 +24,7 @@ namespace WorkflowEngineNS.Functions.FileSystemFunctions
         }
         public VarType ReturnType
         {
-            get { return VarType.Date; }
+            get { return VarType.String; }
         }
         public DateTime ValidDate
         {
