@@ -69,8 +69,8 @@ namespace WorkflowEngineNS.Functions.CommonFunctions
                     WorkingDirectory = System.IO.Path.GetDirectoryName(fileName)
                 }
             };
-            proc.Start();
-            proc.WaitForExit(30_000);
+            if (proc.Start())
+                proc.WaitForExit(30_000);
             proc.Close();
             proc.Dispose();
             return true;
