@@ -206,6 +206,21 @@ namespace WorkflowEngineNS.Functions.DataTableFunctions
                         case "int32":
                             type = "int";
                             break;
+                        case "int64":
+                            type = "bigint";
+                            break;
+                        case "int16":
+                            type = "smallint";
+                            break;
+                        case "double":
+                            type = "float";
+                            break;
+                        case "single":
+                            type = "real";
+                            break;
+                        case "guid":
+                            type = "uniqueidentifier";
+                            break;
                     }
 
                     type += precision;
