@@ -40,6 +40,7 @@ namespace WorkflowEngineNS
             if (!File.Exists(source)) { return false; }
             try
             {
+                if (string.Equals(Path.GetFullPath(source), Path.GetFullPath(destination), System.StringComparison.OrdinalIgnoreCase)) { return true; }
                 if (File.Exists(destination)) { File.Delete(destination); }
                 File.Move(source, destination);
                 return true;

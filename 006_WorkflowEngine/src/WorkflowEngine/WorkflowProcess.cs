@@ -493,7 +493,7 @@ namespace WorkflowEngineNS
                                             if (destinationPath != string.Empty)
                                             {
                                                 string destinationFile = System.IO.Path.Combine(destinationPath, System.IO.Path.GetFileName(currentFile));
-                                                if (System.IO.File.Exists(destinationFile))
+                                                if (System.IO.File.Exists(destinationFile) && !string.Equals(System.IO.Path.GetFullPath(destinationFile), System.IO.Path.GetFullPath(currentFile), StringComparison.OrdinalIgnoreCase))
                                                     System.IO.File.Delete(destinationFile);
                                                 System.IO.File.Move(currentFile, destinationFile);
                                                 if (System.IO.File.Exists(destinationFile))
