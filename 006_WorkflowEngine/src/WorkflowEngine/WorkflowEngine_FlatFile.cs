@@ -277,9 +277,9 @@ namespace WorkflowEngineNS
             for (int i = sheet.Cells.FirstRowIndex; i <= sheet.Cells.LastRowIndex; i++)
             {
                 ExcelLibrary.SpreadSheet.Row row = sheet.Cells.GetRow(i);
-                if (isHeader)
+                if (isHeader || dataTable.Columns.Count <= row.LastColIndex)
                 {
-                    for (int j = row.FirstColIndex; j <= row.LastColIndex; j++)
+                    for (int j = dataTable.Columns.Count; j <= row.LastColIndex; j++)
                     {
                         dataTable.Columns.Add();
                     }
