@@ -158,11 +158,13 @@ namespace WorkflowEngineNS
         {
             if (NodeName.ToLower() == "root")
             {
+                if (_rootElement[ElementName] == null) { throw new Exception("Das Element " + ElementName + " ist nicht vorhanden"); }
                 return _rootElement[ElementName].InnerText;
             }
             else
             {
                 if (_childNode == null) { throw new Exception("Es ist kein ChildNode selektiert"); }
+                if (_childNode[ElementName] == null) { throw new Exception("Das Element " + ElementName + " ist nicht vorhanden"); }
                 return _childNode[ElementName].InnerText;
             }
         }
