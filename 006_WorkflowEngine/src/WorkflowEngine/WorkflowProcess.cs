@@ -914,7 +914,7 @@ namespace WorkflowEngineNS
                     {
                         SendProgress(cnt, recBookmarks.Count, "Tabelle " + TriggerProc.Trigger.TriggerElement, TriggerProc.Trigger.Title);
                         cnt++;
-                        if (_actTrigger.ContinueAfterInterruption && _actTrigger.ActRecord > cnt)
+                        if (exceptionRetryCounter == 0 && _actTrigger.ContinueAfterInterruption && _actTrigger.ActRecord > cnt)
                             continue;
                         _actTrigger.ActRecord = cnt;
 
