@@ -126,7 +126,7 @@ namespace WorkflowEngineNS {
         /// </summary>
         private static String GetLogFilename(string WorkflowFilename, Guid TriggerId) {
             return Path.Combine(Settings.WorkingDirectory,
-                Path.GetFileNameWithoutExtension(WorkflowFilename) + "_" + TriggerId.ToString("N") + ".log").Replace(' ', '_'); ;
+                (Path.GetFileNameWithoutExtension(WorkflowFilename) + "_" + TriggerId.ToString("N") + ".log").Replace(' ', '_')); ;
         }
     }
 
@@ -173,8 +173,12 @@ namespace WorkflowEngineNS {
 
         public int Compare(BookmarkInfo x, BookmarkInfo y) {
             if(x.ArtNrMain == string.Empty && y.ArtNrMain == string.Empty) return x.ArtNr.CompareTo(y.ArtNr);
-            if(x.ArtNr == y.ArtNrMain) { return 1; }
-            if(y.ArtNr == x.ArtNrMain) { return -1; }
+            string gx = x.ArtNrMain == string.Empty ? x.ArtNr : x.ArtNrMain;
+            string gy = y.ArtNrMain == string.Empty ? y.ArtNr : y.ArtNrMain;
+            int g = string.Compare(gx, gy);
+            if(g != 0) { return g; }
+            if(x.ArtNrMain == string.Empty) { return 1; }
+            if(y.ArtNrMain == string.Empty) { return -1; }
             return x.ArtNr.CompareTo(y.ArtNr);
         }
     }
