@@ -465,11 +465,11 @@ namespace WorkflowEngineNS.Functions.XmlFunctions
                 }
 
                 int index = GetInteger(Parameter[3]);
-                xmlMainElement = xmlMainElement.GetElementsByTagName(pathName)[index] as XmlElement;
+                xmlMainElement = xmlMainElement?.GetElementsByTagName(pathName)[index] as XmlElement;
             }
 
             bool exists = false;
-            foreach (XmlNode nodeElement in xmlMainElement.ChildNodes)
+            foreach (XmlNode nodeElement in xmlMainElement?.ChildNodes.Cast<XmlNode>() ?? Enumerable.Empty<XmlNode>())
             {
                 if (nodeElement.Name.Equals(elementName,
                      StringComparison.InvariantCultureIgnoreCase))
@@ -543,7 +543,7 @@ namespace WorkflowEngineNS.Functions.XmlFunctions
         public new object Execute(object[] Parameter)
         {
             CheckParameterCount(Parameter);
-            return (DateTime)GetValue(Parameter, DataTypeEnum.DateTime);
+            return GetValue(Parameter, DataTypeEnum.DateTime);
         }
 
     }
@@ -976,7 +976,7 @@ namespace WorkflowEngineNS.Functions.XmlFunctions
                 int split = nodeName.LastIndexOf("/");
                 string p2 = nodeName.Substring(split + 1);
                 string p1 = nodeName.Substring(0, split);
-                SetAttribute(new object[] { element, p2, attributeName, value, prefix, namespaceURI, p1, null });
+                return SetAttribute(new object[] { element, p2, attributeName, value, prefix, namespaceURI, p1, null });
             }
             else
             {
