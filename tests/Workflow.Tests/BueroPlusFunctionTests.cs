@@ -58,9 +58,9 @@ GetTableRange(""Adressen"", ""Nr"", ""AdrNr"", ""10001"", ""10002"")
 Loop(""Adressen"")
   namen = namen + GetTableValue(""Adressen.Na1"") + "";""
 EndLoop
-FileWriteText(""{Out("out.txt")}"", anzahl + ""|"" + namen + ""|"" + DataTableGetValue(t, ""Na1"", 0) + ""|"" + AddressCopy(""10001"", """", ""Filiale"", false) + ""|"" + RecordCopy(""Artikel"", 2, ""Filiale""))";
+FileWriteText(""{Out("out.txt")}"", anzahl + ""|"" + namen + ""|"" + DataTableGetValue(t, ""Na1"", 0) + ""|"" + AddressCopy(""10001"", """", ""Filiale"", false) + ""|"" + RecordCopy(""Artikel"", 2, ""Filiale"") + ""|"" + RecordCopy(""Anschriften"", 2, ""Filiale"", """", """", """", ""AdrNrAnsNr"", ""AdrNr"", ""50000"", ""AnsNr"", 3))";
 
-            Assert.Equal("3|Müller GmbH;Schmidt KG;|Schmidt KG|50000|1", RunScript(script));
+            Assert.Equal("3|Müller GmbH;Schmidt KG;|Schmidt KG|50000|1|3", RunScript(script));
             BPDataset address = BPApplication.GetDataset("Adressen");
             Assert.True(address.SetFilter("Nr", "AdrNr", "10001"));
             Assert.Equal("Potsdam", address.GetValueString("Ort"));

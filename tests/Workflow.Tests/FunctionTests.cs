@@ -110,13 +110,13 @@ r = Day(d) + ""."" + Month(d) + ""."" + Year(d) + "" "" + DateTimeFormat(d, ""HH
 r = r + ""|"" + DateTimeFormat(DateTimeAddDays(d, 1), ""MM-dd"") + DateTimeFormat(DateTimeAddMonths(d, 1), "" MM-dd"") + DateTimeFormat(DateTimeAddYears(d, 1), "" yyyy-MM-dd"")
 r = r + ""|"" + DateTimeFormat(DateTimeAddHours(d, 11), ""dd HH"") + DateTimeFormat(DateTimeAddMinutes(d, 15), "" HH:mm"") + DateTimeFormat(DateTimeAddSeconds(d, 50), "" mm:ss"") + DateTimeFormat(DateTimeAddWorkingDays(d, 3), "" MM-dd"")
 r = r + ""|"" + DateTimeFormat(DateTimeGetFirstDayOfMonth(d), ""MM-dd"") + DateTimeFormat(DateTimeGetFirstDayOfNextMonth(d), "" MM-dd"") + DateTimeFormat(DateTimeGetLastDayOfMonth(d), "" MM-dd"") + DateTimeFormat(DateTimeGetFirstDayOfWeek(2024, 9), "" MM-dd"")
-r = r + ""|"" + DateTimeGetWeekDay(d) + DateTimeGetWeekNumber(d) + DateTimeIsLastDayOfMonth(d) + DateTimeIsLastDayOfMonth(DateTimeAddDays(d, 1)) + DateTimeIsLeapYear(d)
+r = r + ""|"" + DateTimeGetWeekDay(d) + DateTimeGetWeekNumber(d) + DateTimeGetWeekNumber(DateTimeParse(""31.12.2018"", ""dd.MM.yyyy"")) + DateTimeIsLastDayOfMonth(d) + DateTimeIsLastDayOfMonth(DateTimeAddDays(d, 1)) + DateTimeIsLeapYear(d)
 r = r + ""|"" + DateDiff(d, DateTimeAddHours(d, 36), ""d"") + "" "" + DateDiff(d, DateTimeAddDays(d, 1), ""m"") + "" "" + GetWorkdays(DateTimeAddDays(d, -2), d) + GetWorkdays(d, DateTimeAddDays(d, 14), ""Sa"", ""So"", ""Mi"")
 r = r + ""|"" + (Year(Now) = Year(NowDate)) + DateTimeFormat(NowDate, ""HH:mm"")
 FileWriteText(dir + ""/out.txt"", r)
 r = DateDiff(d, Now, ""w"")", out string result);
 
-            Assert.Equal("28.2.2024 13:45:10|False|02-29 03-28 2025-02-28|29 00 14:00 46:00 03-04|02-01 03-01 02-29 02-26|29FalseTrueTrue|1.5 1440 28|True00:00", result);
+            Assert.Equal("28.2.2024 13:45:10|False|02-29 03-28 2025-02-28|29 00 14:00 46:00 03-04|02-01 03-01 02-29 02-26|291FalseTrueTrue|1.5 1440 28|True00:00", result);
             AssertError(messages, "Dritter Parameter kann folgenden Inhalt haben");
         }
 
@@ -184,7 +184,7 @@ r = r + XmlFetchFirst(""daten.xml"") + XmlFetchNext(""daten.xml"") + XmlFetchNex
 x = XmlGetElement(""daten.xml"")
 l = XmlGetElementList(x, ""Artikel"")
 r = r + ""|"" + MaxIndex(l) + XmlGetAttribut(l[1], ""id"") + XmlElementExists(l[0], ""preis"") + XmlGetNodeNames(x)[1] + XmlGetNodeNames(x, ""Artikel"")[2] + XmlGetInnerText(XmlGetElement(l[0], ""Nr""))
-r = r + ""|"" + XmlGetText(x, ""Nr"", ""Artikel"", 1) + XmlGetInteger(l[0], ""Nr"") + XmlGetDecimal(l[0], ""Preis"") + DateTimeFormat(XmlGetDateTime(l[0], ""Datum""), ""yyyyMMdd"") + XmlGetBoolean(l[0], ""Aktiv"") + XmlGetText(l[0], ""Fehlt"")
+r = r + ""|"" + XmlGetText(x, ""Nr"", ""Artikel"", 1) + XmlGetInteger(l[0], ""Nr"") + XmlGetDecimal(l[0], ""Preis"") + DateTimeFormat(XmlGetDateTime(l[0], ""Datum""), ""yyyyMMdd"") + XmlGetBoolean(l[0], ""Aktiv"") + XmlGetText(l[0], ""Fehlt"") + HasValue(XmlGetDateTime(l[0], ""Fehlt""))
 y = XmlElementCreate(""Bestellung"")
 XmlSetText(y, ""Kunde/Name"", ""Huber"")
 XmlSetInteger(y, ""Menge"", ""7"")
@@ -196,7 +196,7 @@ r = r + ""|"" + XmlGetXmlString(y) + ""|"" + ConvertXmlToJson(y) + ""|"" + XmlGe
 FileWriteText(dir + ""/out.txt"", r)
 r = XmlGetText(""daten.xml"", ""Nr"")", out string result);
 
-            Assert.Equal("1,2,TrueTrueFalseTrue|1xTrueArtikelDatum1|212.520240228True|"
+            Assert.Equal("1,2,TrueTrueFalseTrue|1xTrueArtikelDatum1|212.520240228TrueFalse|"
                 + "<Bestellung><Kunde><Name>Huber</Name></Kunde><Menge Einheit=\"Stk\">7</Menge><Preis>1.5</Preis><Eilig>true</Eilig><Datum>2024-02-28T00:00:00</Datum></Bestellung>|"
                 + "{\"Kunde\":{\"Name\":\"Huber\"},\"Menge\":{\"@Einheit\":\"Stk\",\"#text\":\"7\"},\"Preis\":\"1.5\",\"Eilig\":\"true\",\"Datum\":\"2024-02-28T00:00:00\"}|c", result);
             AssertError(messages, "Ungültige Anzahl Parameter in Funktionsaufruf");
@@ -213,7 +213,7 @@ FileWriteText(dir + ""/a/eins.txt"", ""Hal"", false, ""utf8nobom"")
 FileWriteText(dir + ""/a/eins.txt"", ""lo"", true)
 r = r + ""|"" + SaveBase64String(""SGFsbG8="", dir + ""/a/zwei.txt"") + FileReadText(dir + ""/a/zwei.txt"") + FileGetFileSize(dir + ""/a/eins.txt"") + (FileGetHash(dir + ""/a/eins.txt"") = FileGetHash(dir + ""/a/zwei.txt""))
 r = r + (DateDiff(FileGetFileDate(dir + ""/a/eins.txt""), Now, ""s"") < 60) + (DateDiff(FileGetFileCreationDate(dir + ""/a/eins.txt""), Now, ""s"") < 60)
-r = r + ""|"" + FileCopy(dir + ""/a/eins.txt"", dir + ""/a/drei.txt"") + FileMove(dir + ""/a/drei.txt"", dir + ""/a/vier.txt"") + FileExists(dir + ""/a/drei.txt"") + FileCopy(dir + ""/a/fehlt.txt"", dir + ""/a/x.txt"")
+r = r + ""|"" + FileCopy(dir + ""/a/eins.txt"", dir + ""/a/drei.txt"") + FileMove(dir + ""/a/drei.txt"", dir + ""/a/vier.txt"") + FileExists(dir + ""/a/drei.txt"") + FileMove(dir + ""/a/vier.txt"", dir + ""/a/vier.txt"") + FileExists(dir + ""/a/vier.txt"") + FileCopy(dir + ""/a/fehlt.txt"", dir + ""/a/x.txt"")
 a = DirectoryGetFiles(dir + ""/a"", ""*.txt"")
 ArraySort(a, ""asc"")
 r = r + ""|"" + a[0] + a[1] + a[2] + DirectoryGetFolders(dir + ""/a"")[0] + FileDelete(dir + ""/a/vier.txt"") + MaxIndex(DirectoryGetFiles(dir + ""/a"")) + DirectoryDelete(dir + ""/a/sub"") + DirectoryExists(dir + ""/a/sub"")
@@ -224,7 +224,7 @@ r = r + ""|"" + ExportTableData(t, dir + ""/export.csv"", "";"", true, ""Name"",
 FileWriteText(dir + ""/out.txt"", r)
 FileWriteText(""InputFile"", r)", out string result);
 
-            Assert.Equal("TrueFalseTrueTrue|TrueHallo5TrueTrueTrue|TrueTrueFalseFalse|eins.txtvier.txtzwei.txtsubTrue1TrueFalse|True", result);
+            Assert.Equal("TrueFalseTrueTrue|TrueHallo5TrueTrueTrue|TrueTrueFalseTrueTrueFalse|eins.txtvier.txtzwei.txtsubTrue1TrueFalse|True", result);
             Assert.Equal("Name\n\"A;B\"\n", File.ReadAllText(Path.Combine(Dir, "export.csv")).Replace("\r", ""));
             AssertError(messages, "InputFile nicht vorhanden!");
         }

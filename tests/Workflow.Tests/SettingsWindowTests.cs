@@ -49,7 +49,10 @@ namespace Workflow.Tests
                 Assert.Empty(dialogs.Texts);
             }
 
+            // a stored update check date in another format counts as no check yet
+            BraroTro.Utility.WriteRegistryValue(BraroTro.Utility.RegistryRootKeys.HKEY_LOCAL_MACHINE, @"Software\Zenrilor\Workflow+", "UpdateCheckDate", "12.12.2026");
             CMain.ReadConfig();
+            Assert.Equal(DateTime.MinValue, Settings.UpdateCheckDate);
             Assert.Equal("wfserver", Settings.ServerName);
             Assert.Equal("smtp.beispiel.ch", Settings.SmtpServer);
             Settings.SmtpServer = string.Empty;

@@ -60,7 +60,7 @@ namespace Workflow.Tests
 Declare files as Array
 Declare folders as Array
 r = FTPUpload(""{Local(name)}"", ""{url}"", ""{User}"", ""{secret}"")
-r = r + "";"" + FTPFileExists(""{name}"", ""{url}"", ""{User}"", ""{secret}"")
+r = r + "";"" + FTPFileExists(""{name}"", ""{url}"", ""{User}"", ""{secret}"") + FTPFileExists(""{name.Substring(1)}"", ""{url}"", ""{User}"", ""{secret}"")
 files = FTPGetFiles(""{url}"", ""{User}"", ""{secret}"", ""{Prefix}*"")
 folders = FTPGetFolders(""{url}"", ""{User}"", ""{secret}"", ""geschuetzt"")
 r = r + "";"" + files[0] + "";"" + MaxIndex(files) + "";"" + folders[0] + "";"" + MaxIndex(folders)
@@ -70,7 +70,7 @@ r = r + "";"" + FTPDelete(""{url}{name}"", ""{User}"", ""{secret}"")
 r = r + "";"" + FTPFileExists(""{name}"", ""{url}"", ""{User}"", ""{secret}"")
 FileWriteText(""{Local("result.txt")}"", r)";
 
-                    Assert.Equal($"True;True;{name};0;geschuetzt;0;False;True;True;False", RunScript(script));
+                    Assert.Equal($"True;TrueFalse;{name};0;geschuetzt;0;False;True;True;False", RunScript(script));
                     Assert.Equal("Hallo " + url, File.ReadAllText(Path.Combine(down, name)));
                     Assert.False(File.Exists(Path.Combine(ServerFolder, name)));
                 }
