@@ -125,7 +125,7 @@ namespace BraroTro
                     fileStream = new FileStream(Filename, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 
                 int num;
-                long contentLenght = response.ContentLength;
+                long contentLength = response.ContentLength;
 
                 byte[] buffer = new byte[DEF_PACKET_LENGTH];
                 int totalLength = 0;
@@ -140,7 +140,7 @@ namespace BraroTro
 
                     if (DownloadProgress != null)
                     {
-                        DownloadProgressEventArgs args = new DownloadProgressEventArgs(contentLenght, totalLength);
+                        DownloadProgressEventArgs args = new DownloadProgressEventArgs(contentLength, totalLength);
                         DownloadProgress.Invoke(this, args);
                         if (args.Cancel)
                         {

@@ -1,6 +1,6 @@
 namespace WorkflowData {
     public interface IWorkflowElement {
-        WorklflowElementTypeEnum ElementType { get; }
+        WorkflowElementTypeEnum ElementType { get; }
         string Title { get; set; }
     }
 }

@@ -229,11 +229,11 @@ namespace WorkflowData
         /// <summary>
         /// Typ des Workflow-Elementes
         /// </summary>
-        public WorklflowElementTypeEnum ElementType
+        public WorkflowElementTypeEnum ElementType
         {
             get
             {
-                return WorklflowElementTypeEnum.Trigger;
+                return WorkflowElementTypeEnum.Trigger;
             }
         }
 

@@ -31,7 +31,7 @@ namespace WorkflowData
         public System.Drawing.Point Location { get; set; }
         public System.Drawing.Size Size { get; set; }
 
-        public WorklflowElementTypeEnum ElementType => WorklflowElementTypeEnum.Worker;
+        public WorkflowElementTypeEnum ElementType => WorkflowElementTypeEnum.Worker;
 
         public List<string> AdditionalTables { get; set; }
 

@@ -1,5 +1,5 @@
 namespace WorkflowData {
-    public enum WorklflowElementTypeEnum {
+    public enum WorkflowElementTypeEnum {
         Trigger = 0,
         Worker
     }

@@ -451,7 +451,7 @@ namespace WorkflowEngineNS
                             if (wp.Filename.ToLower() == e.FullPath.ToLower())
                             {
                                 if (e.ChangeType == IONET.WatcherChangeTypes.Deleted)
-                                    wp.FileIsDeleteted = true;
+                                    wp.FileIsDeleted = true;
                                 else if (e.ChangeType == IONET.WatcherChangeTypes.Changed)
                                     wp.FileHasChanges = true;
                                 break;
@@ -612,7 +612,7 @@ namespace WorkflowEngineNS
                                 else
                                     continue;
 
-                            if (wp.FileIsDeleteted)
+                            if (wp.FileIsDeleted)
                             {
                                 if (IONET.File.Exists(wp.Filename) == false)
                                 {
@@ -688,7 +688,7 @@ namespace WorkflowEngineNS
             wp.DateAbord = null;
             if (IONET.File.Exists(wp.Filename) == false)
             {
-                wp.FileIsDeleteted = true;
+                wp.FileIsDeleted = true;
                 wp.IsRunning = false;
                 _fileChangesDetected = true;
                 SendMessage("Workflow wird nicht ausgeführt: File existiert nicht mehr", -1, MessageTypeEnum.Important, EventIdEnum.WorkflowNoExecute20000);

@@ -135,7 +135,7 @@ namespace WorkflowEngineNS
         /// <summary>
         /// File ist nicht mehr vorhanden
         /// </summary>
-        public bool FileIsDeleteted { get; set; }
+        public bool FileIsDeleted { get; set; }
 
 
         // Constructor -------------------------------------------------
@@ -165,7 +165,7 @@ namespace WorkflowEngineNS
             Workers = wf.Workers;
             Active = wf.Active;
             FileHasChanges = false;
-            FileIsDeleteted = false;
+            FileIsDeleted = false;
             base.Filename = Filename;
             IsRunning = false;
             IsScriptExecuting = false;
@@ -231,7 +231,7 @@ namespace WorkflowEngineNS
             Workers = wf.Workers;
             Active = wf.Active;
             FileHasChanges = false;
-            FileIsDeleteted = false;
+            FileIsDeleted = false;
             FileDate = System.IO.File.GetLastWriteTime(Filename);
         }
 

@@ -23,8 +23,8 @@ namespace WorkflowEngineNS.Functions.MathFunctions
         {
             CheckParameterCount(Parameter);
 
-            int minLenght = (int)Parameter[0];
-            int maxLenght = (int)Parameter[1];
+            int minLength = (int)Parameter[0];
+            int maxLength = (int)Parameter[1];
             bool upperCase = (bool) Parameter[2];
             bool lowerCase = (bool)Parameter[3];
             bool digits = (bool)Parameter[4];
@@ -82,15 +82,15 @@ namespace WorkflowEngineNS.Functions.MathFunctions
 
             System.Random rand = new SecureRandom();
 
-            int lenght = rand.Next(minLenght, maxLenght + 1);
-            StringBuilder result = new StringBuilder(lenght);
+            int length = rand.Next(minLength, maxLength + 1);
+            StringBuilder result = new StringBuilder(length);
 
-            bool firtsLetter = true;
-            bool checkDigit = letterList.Count > 0 && lenght > 3;
-            bool checkUpperLowerCase = digitList.Count > 0 && lenght > 3;
-            bool checkSpecialCharacter = specialCharacterList.Count > 0 && lenght > 3;
+            bool firstLetter = true;
+            bool checkLetter = letterList.Count > 0 && length > 3;
+            bool checkDigit = digitList.Count > 0 && length > 3;
+            bool checkSpecialCharacter = specialCharacterList.Count > 0 && length > 3;
 
-            for (int index = 0; index < lenght; index++)
+            for (int index = 0; index < length; index++)
             {
                 char actualChar = ' ';
                 
@@ -98,19 +98,19 @@ namespace WorkflowEngineNS.Functions.MathFunctions
 
                 while (!charFounded)
                 {
-                    if (firtsLetter & checkDigit & startWithLetter)
+                    if (firstLetter & checkLetter & startWithLetter)
                     {
                         actualChar = GetRandomChar(letterList, rand);
                     }
-                    else if (checkDigit && index >= lenght - 3)
+                    else if (checkLetter && index >= length - 3)
                     {
                         actualChar = GetRandomChar(letterList, rand);
                     }
-                    else if (checkUpperLowerCase && index >= lenght - 3)
+                    else if (checkDigit && index >= length - 3)
                     {
                         actualChar = GetRandomChar(digitList, rand);
                     }
-                    else if (checkSpecialCharacter && index >= lenght - 3)
+                    else if (checkSpecialCharacter && index >= length - 3)
                     {
                         actualChar = GetRandomChar(specialCharacterList, rand);
                     }
@@ -126,16 +126,16 @@ namespace WorkflowEngineNS.Functions.MathFunctions
                 }
                 
                 result.Append(actualChar);
-                firtsLetter = false;
+                firstLetter = false;
 
-                if (checkDigit && letterList.Contains(actualChar))
+                if (checkLetter && letterList.Contains(actualChar))
                 {
-                    checkDigit = false;
+                    checkLetter = false;
                 }
 
-                if (checkUpperLowerCase && digitList.Contains(actualChar))
+                if (checkDigit && digitList.Contains(actualChar))
                 {
-                    checkUpperLowerCase = false;
+                    checkDigit = false;
                 }
 
                 if (checkSpecialCharacter && specialCharacterList.Contains(actualChar))
