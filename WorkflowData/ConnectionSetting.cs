@@ -214,7 +214,7 @@ namespace WorkflowData
             }
 
             string strFile = string.Format("tables_{0}.xml", this.Name);
-            strFile = Path.Combine(Settings.WorkingDirectory, strFile); ;
+            strFile = Path.Combine(Settings.WorkingDirectory, strFile);
 
             return strFile;
         } //EndFunc GetFilenameTableDef()

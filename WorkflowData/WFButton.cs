@@ -112,7 +112,7 @@ namespace WorkflowData
 			this.ImageLocation = PictureLocation.Center;
 			this.PictureCompression = (int)80;
 			this.PictureSize = (int)100;
-			this.PictureMaxWidthHeight = (int)0;
+			this.PictureMaxWidthHeight = 0;
 		}
 
 	}

@@ -126,7 +126,7 @@ namespace WorkflowEngineNS {
         /// </summary>
         private static String GetLogFilename(string WorkflowFilename, Guid TriggerId) {
             return Path.Combine(Settings.WorkingDirectory,
-                (Path.GetFileNameWithoutExtension(WorkflowFilename) + "_" + TriggerId.ToString("N") + ".log").Replace(' ', '_')); ;
+                (Path.GetFileNameWithoutExtension(WorkflowFilename) + "_" + TriggerId.ToString("N") + ".log").Replace(' ', '_'));
         }
     }
 

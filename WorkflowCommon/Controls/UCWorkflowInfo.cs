@@ -119,7 +119,7 @@ namespace WorkflowCommon.Controls
 
             if (data.StartTime != null)
             {
-                duration = ((DateTime)DateTime.Now - (DateTime)data.StartTime).ToString(@"hh\:mm\:ss");
+                duration = (DateTime.Now - (DateTime)data.StartTime).ToString(@"hh\:mm\:ss");
             }
             lblProgress.Text = string.Format("{0}/{1}\r\n{2}", data.Progress, data.MaxValue, duration);
             lblPercent.Text = string.Format("{0}%", CalcPercent(data.Progress, data.MaxValue));

@@ -136,7 +136,7 @@ namespace WorkflowCommon.SettingsForm
                     if (dlg.PerformRestart)
                     {
                         PerformRestart = true;
-                        Restart((this));
+                        Restart(this);
                     }
                 }
                 else
@@ -202,7 +202,7 @@ namespace WorkflowCommon.SettingsForm
                         if (Utility.AskUserSayYes("Die Dateien wurden erfolgreich heruntergeladen. Starten Sie das Programm neu um die Installation abzuschliessen. Stellen Sie sicher, dass alle Workflow+ Programme geschlossen werden.\r\n\r\nMöchten Sie Workflow+ jetzt neu starten?", "Plugin Installation"))
                         {
                             PerformRestart = true;
-                            Restart((this));
+                            Restart(this);
                         }
                     }
                     else
@@ -257,7 +257,7 @@ namespace WorkflowCommon.SettingsForm
                         if (Utility.AskUserSayYes("Um das Plugin zu entfernen muss das Programm neu gestartet werden.\r\n\r\nMöchten Sie Workflow+ jetzt neu starten?", "Plugin entfernen"))
                         {
                             PerformRestart = true;
-                            Restart((this));
+                            Restart(this);
                             //Installieren erfolgt beim Programmstart
                         }
                     }

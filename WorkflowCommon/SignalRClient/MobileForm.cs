@@ -431,7 +431,7 @@ namespace WorkflowCommon.SignalRClient
         {
             _form = form;
             Name = form.Name;
-            Description = form.Description; ;
+            Description = form.Description;
             Filename = form.Filename;
             LoadData(Filename);
             Width = 0;
