@@ -1173,8 +1173,8 @@ namespace WorkflowEngineNS
             OleDbDataClass ActRecords = new OleDbDataClass(Settings.GetConnection(ConnectionString), MyTrigger.TriggerElement);
 
             // LastExecutionDate parameter, wenn im sql statement angegeben
-            if (sql.ContainsIgnoreCase("@LastExecutionDate"))
-                ActRecords.SqlParameterAdd("@LastExecutionDate", MyTrigger.LastExecution);
+            if (sql.ContainsIgnoreCase(OleDbDataClass.LastExecutionDateParameter))
+                ActRecords.SqlParameterAdd(OleDbDataClass.LastExecutionDateParameter, MyTrigger.LastExecution);
 
             ActRecords.LoadDataset(sql, 600);
             TotalCount = ActRecords.Count;

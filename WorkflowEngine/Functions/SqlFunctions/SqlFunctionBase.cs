@@ -38,7 +38,7 @@ namespace WorkflowEngineNS.Functions.SqlFunctions
                 var varname = match.Value.Substring(1).ToLower();
                 object value;
                 bool isValid = true;
-                if (match.Value.ToLower() == "@LastExecutionDate".ToLower())
+                if (match.Value.ToLower() == OleDbDataClass.LastExecutionDateParameter.ToLower())
                     value = LastExecutionTimestamp;
                 else if (VariableExists(varname))
                     value = GetVariableValue(varname);
