@@ -92,39 +92,29 @@ namespace WorkflowEngineNS.Functions.MathFunctions
 
             for (int index = 0; index < length; index++)
             {
-                char actualChar = ' ';
-                
-                bool charFounded = false;
+                char actualChar;
 
-                while (!charFounded)
+                if (firstLetter & checkLetter & startWithLetter)
                 {
-                    if (firstLetter & checkLetter & startWithLetter)
-                    {
-                        actualChar = GetRandomChar(letterList, rand);
-                    }
-                    else if (checkLetter && index >= length - 3)
-                    {
-                        actualChar = GetRandomChar(letterList, rand);
-                    }
-                    else if (checkDigit && index >= length - 3)
-                    {
-                        actualChar = GetRandomChar(digitList, rand);
-                    }
-                    else if (checkSpecialCharacter && index >= length - 3)
-                    {
-                        actualChar = GetRandomChar(specialCharacterList, rand);
-                    }
-                    else
-                    {
-                        actualChar = GetRandomChar(allCharacters, rand);
-                    }
-
-                    if (!excludeCharacter.Contains(actualChar))
-                    {
-                        charFounded = true;
-                    }
+                    actualChar = GetRandomChar(letterList, rand);
                 }
-                
+                else if (checkLetter && index >= length - 3)
+                {
+                    actualChar = GetRandomChar(letterList, rand);
+                }
+                else if (checkDigit && index >= length - 3)
+                {
+                    actualChar = GetRandomChar(digitList, rand);
+                }
+                else if (checkSpecialCharacter && index >= length - 3)
+                {
+                    actualChar = GetRandomChar(specialCharacterList, rand);
+                }
+                else
+                {
+                    actualChar = GetRandomChar(allCharacters, rand);
+                }
+
                 result.Append(actualChar);
                 firstLetter = false;
 
