@@ -123,7 +123,6 @@ namespace WorkflowCommon.Controls
             }
             lblProgress.Text = string.Format("{0}/{1}\r\n{2}", data.Progress, data.MaxValue, duration);
             lblPercent.Text = string.Format("{0}%", CalcPercent(data.Progress, data.MaxValue));
-            _actTrigger = data.TriggerName;
         }
 
         private int CalcPercent(int progress, int maxValue)
