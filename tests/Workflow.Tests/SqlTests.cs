@@ -52,6 +52,7 @@ namespace Workflow.Tests
             BehindLicenceGateWithConnection();
             string t = Table;
             string script = $@"Declare dt as DataTable
+Declare m as DataTable
 Declare id as Integer
 Declare name as String
 Declare n as Integer
@@ -73,11 +74,14 @@ CreateNewRecord(""PG:{t}"")
 SetTableValue(""PG:{t}.id"", 4)
 SetTableValue(""PG:{t}.name"", ""Neu"")
 text = text + "";"" + SqlUpdate(""PG:{t}"") + "";"" + SqlHasChanges(""PG:{t}"")
+DataTableAddColumn(m, ""id"", ""Integer"")
+DataTableNewRow(m, 5)
+text = text + "";"" + DataTableMerge(dt, m) + DataTableRowCount(dt)
 FileWriteText(""{Out("sql.txt")}"", text)";
 
             EngineTests.Run(EngineTests.SaveWorkflow(new Trigger { TriggerType = DataTypeEnum.Time }, new Worker { Title = "Sql", Script = script }));
 
-            Assert.Equal("2;2;Müller;2;Chur;False;True;True;False", Read("sql.txt"));
+            Assert.Equal("2;2;Müller;2;Chur;False;True;True;False;True4", Read("sql.txt"));
             Assert.Equal(new[] { "1|Meier|Basel", "2|Müller|Chur", "4|Neu|" }, RowsAndDrop("id, name, ort"));
         }
 

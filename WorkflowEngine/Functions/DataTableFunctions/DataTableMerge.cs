@@ -54,12 +54,12 @@ namespace WorkflowEngineNS.Functions.DataTableFunctions
             foreach (DataRow rowSource in tableSource.Rows)
             {
                 var rowDest = tableDest.NewRow();
-                tableDest.Rows.Add(rowDest);
 
                 foreach (DataColumn column in tableSource.Columns)
                 {
                     rowDest[column.ColumnName] = rowSource[column.ColumnName];
                 }
+                tableDest.Rows.Add(rowDest);
             }
 
             return true;
