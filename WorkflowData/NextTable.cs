@@ -23,6 +23,7 @@ namespace WorkflowData
             this.Fields = new List<NextField>(10);
             this.IndexFields = new List<NextField>(10);
             this.Indexes = new List<NextIndex>(5);
+            this.NestedTables = new List<NextTable>();
         }
 
         /// <summary>

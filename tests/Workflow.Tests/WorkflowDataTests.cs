@@ -134,6 +134,7 @@ namespace Workflow.Tests
 
             Assert.Equal(new[] { "artikel", "kunden" }, tables.GetTableNames());
             Assert.Equal(new[] { "GlobalInfo", "id", "name" }, tables.GetTable("kunden").Fields.Select(x => x.FieldName));
+            Assert.Equal(new[] { "neu" }, new NextTableList { new NextTable("neu") }.GetTableNamesWithNested());
 
             TestFiles.CopyData("tables_Test.xml", Settings.WorkingDirectory, "tables.xml");
             Assert.Equal(2, Settings.GetTableList().Count);
