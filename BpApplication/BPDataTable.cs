@@ -42,7 +42,6 @@ namespace BpApplication
                         MaxFields--;
                         break;
 
-                    case "Single":
                     case "AutoInc":
                     case "Smallint":
                     case "SmallInt":
@@ -63,6 +62,7 @@ namespace BpApplication
                         MaxFields--;
                         break;
 
+                    case "Single":
                     case "Float":
                         _dataTable.Columns.Add(nextField.FieldName, typeof(float));
                         MaxFields--;
