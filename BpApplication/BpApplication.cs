@@ -2774,7 +2774,6 @@ namespace BpApplication
                     }
                 }
 
-                myTable.NestedTables = new List<NextTable>();
                 foreach (AutoDataSetInfo fld in DataSetInfo.NestedDataSets)
                 {
                     NextTable nt = GetTableFields(fld, refTables);
